@@ -230,7 +230,7 @@ namespace eRecoveryKernel
                     return (int)DISC_ERROR_CODE_ENUM.DISC_ERROR_NOT_BLANK;         //不是 CD before format or CD after erase
                 }
 
-                if (TempInfo.nDiscType == (int)DISC_TYPE_ENUM.DVD_R_DL)
+                if (TempInfo.nDiscType == (int)DISC_TYPE_ENUM.DVD_DL)
                 {
                     StartLog("BurnClass: DISC type = DVD-R DL");
                     // This code is a literal with no matching enum member, so callers must compare

@@ -5,6 +5,7 @@ using System.Threading;
 using Microsoft.Win32;
 using System.IO;
 using Framework.Utility;
+using Registry = Microsoft.Win32.Registry;
 
 namespace eRecoveryKernel
 {

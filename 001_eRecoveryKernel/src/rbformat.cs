@@ -87,23 +87,6 @@ namespace eRecoveryKernel
         DISC_IMAGE_PATCH = 1<<1
     }
 
-    /// <summary> 主机及备份数据的状态
-    /// </summary>
-    public enum PARTITION_STATUS_ENUM
-    {
-        UNKNOWN = 0,
-        /// <summary>
-        /// Plain ordinals, not flags: a single value cannot report both a partition kind and a
-        /// backup state.
-        /// </summary>
-        HIDDEN_PARTITION = 1,
-        OS_PARTITION = 2,
-        REMOVABLE = 3,
-        UBK_EXIST = 4,
-        UBK_NONE = 5
-    }
-
-
     /// <summary>
     /// 生产商的品牌类型
     /// </summary>
