@@ -587,7 +587,7 @@ namespace eRecoveryKernel
                   FileInfo objAutorun = new FileInfo(szFolder + @"\Autorun.inf");
                   lTotalSize += Convert.ToInt64(objAutorun.Length);
 
-                  sztempDestinationPath = ParseSourceFileToDestination(objAutorun.FullName, szFolder, objAutorun.Name);
+                  sztempDestinationPath = ParseSourceFileToDestination(szFolder + @"\Autorun.inf", szFolder, "Autorun.inf");
 
                   BurnDataList.Add(new BURN_DATA(true, objAutorun.Length, objAutorun.FullName, sztempDestinationPath, 0, 0, DISC_KIND_ENUM.APP_DISC,0));
                 }

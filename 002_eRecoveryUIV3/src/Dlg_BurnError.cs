@@ -3,7 +3,6 @@ namespace eRecoveryUI_V3
   using System;
   using System.Windows.Forms;
   using System.Drawing;
-  using System.Resources;
   using Framework.UIComponent;
   using Framework.Library.Enum;
   using Framework.Utility;

@@ -12,6 +12,7 @@ using Framework.UIComponent;
 using Framework.Utility;
 using System.Timers;
 using Framework.Library.Enum;
+using Registry = Microsoft.Win32.Registry;
 
 
 namespace eRecoveryUI_V3

@@ -9,6 +9,7 @@ namespace eRecoveryUI_V3
   using Framework.Library.Enum;
   using Framework.Utility;
   using Microsoft.Win32;
+  using Registry = Microsoft.Win32.Registry;
 
   /// <summary>
   /// Panel for the backup and burn actions. Every flow reports to the main window through

@@ -4,8 +4,6 @@ using System.Windows.Forms;
 
 using Framework.UIComponent;
 using Framework.Utility;
-using eRecoveryUI_V3;
-using eRecoveryUI_V3.TextResource;
 
 namespace eRecoveryUI_V3
 {

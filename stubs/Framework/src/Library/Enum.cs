@@ -17,4 +17,51 @@ namespace Framework.Library.Enum
     {
         Create = 0
     }
+
+    /// <summary>
+    /// Screen DPI as eAPHelper.GetDPISetting reports it. The parts test the same setting under
+    /// several names, so the names of one DPI share one value.
+    /// </summary>
+    public enum DPISetting
+    {
+        // 96 DPI (100 %)
+        D96 = 0,
+        DPI_100 = D96,
+        DPI_0_96 = D96,
+        // 120 DPI (125 %)
+        D120 = 1,
+        DPI_125 = D120,
+        DPI_1_25 = D120,
+        DPISetting_120DPI = D120,
+        Large = D120,
+        // 144 DPI (150 %)
+        DPISetting_144DPI = 2
+    }
+
+    /// <summary>
+    /// UI theme as eAPHelper.GetCurrentUITheme reports it. Every form tests the theme that gives
+    /// black text under another name (Consumer, the literal 0, Type_A, Classic, DARK, Light,
+    /// Professional, Style_1, White); they all name the consumer theme, so one theme colours all
+    /// forms alike. Commercial is the other theme (Commercial_ images, dark blue text).
+    /// </summary>
+    public enum UIStyle
+    {
+        Consumer = 0,
+        Type_A = Consumer,
+        Classic = Consumer,
+        DARK = Consumer,
+        Light = Consumer,
+        Professional = Consumer,
+        Style_1 = Consumer,
+        White = Consumer,
+        Commercial = 1
+    }
+
+    /// <summary>
+    /// Windows TOKEN_INFORMATION_CLASS (GetTokenInformation).
+    /// </summary>
+    public enum TOKEN_INFORMATION_CLASS
+    {
+        TokenGroups = 2
+    }
 }
