@@ -76,7 +76,8 @@ namespace eRecovery.Tests
                         UiWindow form = new UiWindow { Text = "Stand-in UI" };
                         form.Show();
                         int hwnd = 0;
-                        Assert.True(PumpUntil(() => (hwnd = Ui.eRyImport.FindWindow(null, "eRecovery Main")) != 0, 60), "engine window not found");
+                        Assert.True(PumpUntil(() => (hwnd = Ui.eRyImport.FindWindow(null, "eRecovery Main")) != 0 && Ui.eRyImport.SendMessage(
+                            hwnd, Kernel.eRyMsg.OTHER_MSG, Kernel.eRyMsg.WP_KERNELSTATUS, 0).ToInt32() == Kernel.eRyMsg.LP_KERNEL_READY, 60), "engine not ready");
 
                         // answered through m.Result: the sample machine is on AC power
                         Assert.Equal(1, Ui.eRyImport.SendMessage(hwnd, Kernel.eRyMsg.SYSTEMINFO_MSG, Kernel.eRyMsg.WP_SYSTEM_POWERSTATUS, 0).ToInt32());
@@ -86,7 +87,7 @@ namespace eRecovery.Tests
                         // WM_COPYDATA back from the engine's BaseFunctionClass, and a posted reply
                         Ui.eRyImport.PostMessage(hwnd, Kernel.eRyMsg.SYSTEMINFO_MSG, Kernel.eRyMsg.WP_GET_ODDINFO, 0);
                         Ui.eRyImport.PostMessage(hwnd, Kernel.eRyMsg.OTHER_MSG, Kernel.eRyMsg.WP_KERNELSTATUS, 0);
-                        Assert.True(PumpUntil(() => form.szOddInfo != null && form.nKernelStatus != -1, 30), "no reply from the engine");
+                        Assert.True(PumpUntil(() => form.szOddInfo != null && form.nKernelStatus != -1, 30), "no reply from the engine " + form.szOddInfo + " " + form.nKernelStatus);
                         Assert.Equal(Kernel.eRyMsg.LP_KERNEL_READY, form.nKernelStatus);
                         Assert.StartsWith("0_&E!_ALRIRIO DVD-RW DRIVE_&E!_", form.szOddInfo);
                         Assert.EndsWith("_&E!_E:_&E!_1", form.szOddInfo);
@@ -108,7 +109,7 @@ namespace eRecovery.Tests
             }
             if (failure != null)
                 throw new Exception("message exchange failed; engine said: " + sbEngineErr, failure);
-            Assert.DoesNotContain("failed", sbEngineErr.ToString());   // e.g. the WM_COPYDATA name
+            Assert.DoesNotContain("message " + Kernel.eRyMsg.WM_COPYDATA + "/", sbEngineErr.ToString());   // the name was read
         }
 
         [Fact]

@@ -233,7 +233,8 @@ namespace eRecoveryKernel
             // Requests initial ownership; CreateNew reports whether this call created the mutex
             // rather than opening an existing one.
             SingleInstanceMutex = new Mutex(true, "49C0D794-8E42-4e24-9415-A506CEA9A50A", out CreateNew);
-            if (CreateNew == false)
+            // Mono keeps a named mutex inside its process, so a running engine's window counts too.
+            if (CreateNew == false || eRecoveryKernel.FindWindow(null, "eRecovery Main") != 0)
             {
                 return false;
             }

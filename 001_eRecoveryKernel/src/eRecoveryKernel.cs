@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.IO.Compression;
+using System.Runtime.InteropServices;
 using System.Runtime.Remoting.Channels;
 using System.Runtime.Remoting.Channels.Tcp;
 using System.Text;
@@ -62,6 +63,12 @@ namespace eRecoveryKernel
         #endregion
 
         #region Constructor
+
+        /// <summary>
+        /// Finds a top-level window by title (Program's single-instance check).
+        /// </summary>
+        [DllImport("user32.dll")]
+        internal static extern int FindWindow(string lpClassName, string lpWindowName);
 
         public eRecoveryKernel()
         {

@@ -57,6 +57,7 @@ namespace eRecoveryUI_V3
             this.Controls.Add(this.label_Check);
             this.Name = "Dlg_CheckDisc";
             this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.Dlg_CheckDisc_FormClosing);
+            this.Shown += new System.EventHandler(this.Dlg_CheckDisc_Shown);
             this.ResumeLayout(false);
 
         }

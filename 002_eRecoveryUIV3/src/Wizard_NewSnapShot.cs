@@ -2,22 +2,8 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 
-using Framework.Library.FactoryMgr;
-using Framework.Library.XmlMgr;
-using Framework.Library.DBMgr;
-using Framework.Library.SCK;
-using Framework.Library;
 using Framework.Utility;
 using Framework.UIComponent;
-using Framework.CommonUtil;
-using Framework.SystemApi.DosPartition;
-using Framework.Module.WinBCDStore;
-using Framework.USB;
-using Framework.PasswordCenter;
-using Framework.PasswordCenter.Context;
-using Framework.Resource;
-using Framework.Resource.SkinHandler;
-using Framework.Log;
 
 using eRecoveryUI_V3.TextResource;
 

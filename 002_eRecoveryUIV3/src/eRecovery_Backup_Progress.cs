@@ -4,12 +4,8 @@ using Framework.UIComponent;
 using System.Windows.Forms;
 using Framework.Library;
 using Framework.Library.Enum;
-using eRecoveryUI_V3.Properties;
 using Framework.Utility;
-using Microsoft.Win32;
 using System.Drawing;
-using eRecovery.RemoteServerInterface;
-using Framework.PasswordCenter.BLL;
 
 namespace eRecoveryUI_V3
 {

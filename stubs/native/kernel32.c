@@ -146,7 +146,8 @@ int WritePrivateProfileString(const char *sect, const char *key, const char *val
 }
 
 /* ------------------------------------------------------------------ drives */
-static const char *root(void) { const char *r = getenv("WINHOST_ROOT"); return r && *r ? r : "."; }
+/* the machine folder, read on every call like libwinpath does */
+static const char *root(void) { const char *r = getenv("WINHOST_ROOT"); return r && *r ? r : "/nonexistent"; }
 
 static void machine_ini(const char *sect, const char *key, char *out, unsigned n)
 {

@@ -16,6 +16,7 @@
  *                          WM_COPYDATA payload is copied across; the receiver gets a COPYDATASTRUCT
  *                          that reads right both as {int,int,IntPtr} (COPYDATASTRUCT_WIN32) and as
  *                          the native {IntPtr,int,IntPtr}, as Windows converts between 32/64-bit.
+ *                          Windows created in another AppDomain (a test runner's) are found too.
  *  ShowWindow / SetForegroundWindow: plain X11 map/unmap/iconify/raise/activate of the toplevel.
  *  SystemParametersInfo: accepted (the screen saver setting has no X11 counterpart here).
  *
@@ -58,16 +59,18 @@ typedef struct { intptr_t dwData; int32_t cbData; void *lpData; } COPYDATASTRUCT
   X(mono_method_get_object) X(mono_runtime_invoke) X(mono_value_box) X(mono_array_new) \
   X(mono_array_addr_with_size) X(mono_gc_wbarrier_set_arrayref) X(mono_object_unbox) \
   X(mono_gchandle_new) X(mono_gchandle_get_target) X(mono_object_to_string) \
-  X(mono_string_to_utf8) X(mono_free)
+  X(mono_string_to_utf8) X(mono_free) X(mono_domain_get) X(mono_domain_set) X(mono_domain_foreach)
 #define DECL(f) static __typeof__(f) *p_##f;
 MONO_FUNCS(DECL)
 
 static pthread_mutex_t mono_mu = PTHREAD_MUTEX_INITIALIZER;
 static int mono_state;                    /* 0 = not yet, 1 = ready, -1 = failed */
-static MonoDomain *dom;
-static MonoClass *k_msg;
-static MonoMethod *m_fromhandle, *m_invoke;
-static uint32_t h_wndproc;                /* GC handle: XplatUIDriver.WndProc delegate -> NativeWindow.WndProc */
+static MonoDomain *dom;                   /* root domain */
+static MonoClass *k_msg, *k_nw, *k_wp;
+static MonoMethod *m_fromhandle, *m_invoke, *m_wp, *m_cd;
+/* GC handles of the XplatUIDriver.WndProc delegate -> NativeWindow.WndProc, one per AppDomain
+ * (a test runner keeps its tests, and so their windows, in an AppDomain of its own) */
+static struct { MonoDomain *d; uint32_t h; } wndproc[8];
 
 static void report_exc(const char *what, MonoObject *exc)
 {
@@ -88,22 +91,16 @@ static int mono_ready(void)               /* caller's thread must be attached */
     MonoImage *swf = p_mono_image_loaded("System.Windows.Forms");
     if (swf) {
       MonoClass *k_ctl = p_mono_class_from_name(swf, "System.Windows.Forms", "Control");
-      MonoClass *k_nw = p_mono_class_from_name(swf, "System.Windows.Forms", "NativeWindow");
-      MonoClass *k_wp = p_mono_class_from_name(swf, "System.Windows.Forms", "XplatUIDriver/WndProc");
       MonoClass *k_del = p_mono_class_from_name(p_mono_get_corlib(), "System", "Delegate");
+      k_nw = p_mono_class_from_name(swf, "System.Windows.Forms", "NativeWindow");
+      k_wp = p_mono_class_from_name(swf, "System.Windows.Forms", "XplatUIDriver/WndProc");
       k_msg = p_mono_class_from_name(swf, "System.Windows.Forms", "Msg");
-      MonoMethod *m_wp = k_nw ? p_mono_class_get_method_from_name(k_nw, "WndProc", 4) : NULL;
-      MonoMethod *m_cd = p_mono_method_desc_search_in_class(
+      m_wp = k_nw ? p_mono_class_get_method_from_name(k_nw, "WndProc", 4) : NULL;
+      m_cd = p_mono_method_desc_search_in_class(
           p_mono_method_desc_new("System.Delegate:CreateDelegate(System.Type,System.Reflection.MethodInfo)", 1), k_del);
-      if (k_ctl && k_wp && k_msg && m_wp && m_cd) {
-        m_fromhandle = p_mono_class_get_method_from_name(k_ctl, "FromHandle", 1);
-        m_invoke = p_mono_class_get_method_from_name(k_ctl, "Invoke", 2);
-        void *a[2] = { p_mono_type_get_object(dom, p_mono_class_get_type(k_wp)),
-                       p_mono_method_get_object(dom, m_wp, k_nw) };
-        MonoObject *exc = NULL, *del = p_mono_runtime_invoke(m_cd, NULL, a, &exc);
-        if (exc) report_exc("Delegate.CreateDelegate", exc);
-        else if (del && m_fromhandle && m_invoke) { h_wndproc = p_mono_gchandle_new(del, 0); mono_state = 1; }
-      }
+      m_fromhandle = k_ctl ? p_mono_class_get_method_from_name(k_ctl, "FromHandle", 1) : NULL;
+      m_invoke = k_ctl ? p_mono_class_get_method_from_name(k_ctl, "Invoke", 2) : NULL;
+      if (k_wp && k_msg && m_wp && m_cd && m_fromhandle && m_invoke) mono_state = 1;
     }
     if (mono_state != 1) fprintf(stderr, "user32shim: System.Windows.Forms internals not found\n");
   }
@@ -111,31 +108,67 @@ static int mono_ready(void)               /* caller's thread must be attached */
   return mono_state == 1;
 }
 
+static MonoObject *wndproc_delegate(MonoDomain *d)   /* d is the thread's current domain */
+{
+  MonoObject *del = NULL, *exc = NULL;
+  int i = 0;
+  pthread_mutex_lock(&mono_mu);
+  while (i < 8 && wndproc[i].d && wndproc[i].d != d) i++;
+  if (i < 8 && wndproc[i].d == d) del = p_mono_gchandle_get_target(wndproc[i].h);
+  else {
+    void *a[2] = { p_mono_type_get_object(d, p_mono_class_get_type(k_wp)), p_mono_method_get_object(d, m_wp, k_nw) };
+    del = p_mono_runtime_invoke(m_cd, NULL, a, &exc);
+    if (exc) report_exc("Delegate.CreateDelegate", exc), del = NULL;
+    else if (del && i < 8) wndproc[i].d = d, wndproc[i].h = p_mono_gchandle_new(del, 0);
+  }
+  pthread_mutex_unlock(&mono_mu);
+  return del;
+}
+
+struct domains { MonoDomain *d[16]; int n; };
+static void add_domain(MonoDomain *d, void *u)
+{
+  struct domains *ds = u;
+  if (ds->n < 16) ds->d[ds->n++] = d;
+}
+
 /* Run hwnd's WndProc on the thread that owns it (Control.Invoke) and return m.Result. */
 static intptr_t dispatch_local(int hwnd, int msg, intptr_t wparam, intptr_t lparam)
 {
   if (!mono_ready()) return 0;
-  MonoObject *exc = NULL;
-  intptr_t h = hwnd;
+  MonoDomain *cur = p_mono_domain_get(), *d = cur;
+  MonoObject *exc = NULL, *ctl = NULL, *del = NULL, *res = NULL;
+  intptr_t h = hwnd, r = 0;
   void *a1[1] = { &h };
-  MonoObject *ctl = NULL;
-  for (int i = 0; i < 100 && !exc && !ctl; i++) {  /* window may exist a moment before the Control */
-    if (i) usleep(10000);                           /* has registered its handle: wait up to 1 s */
-    ctl = p_mono_runtime_invoke(m_fromhandle, NULL, a1, &exc);
+  for (int i = 0; i < 100 && !ctl; i++) {         /* window may exist a moment before the Control */
+    struct domains ds = { .n = 0 };                 /* has registered its handle: wait up to 1 s */
+    if (i) usleep(10000);
+    p_mono_domain_foreach(add_domain, &ds);
+    for (int k = -1; k < ds.n && !ctl; k++) {       /* the caller's domain first, then the others */
+      if (k >= 0 && ds.d[k] == cur) continue;
+      p_mono_domain_set(d = k < 0 ? cur : ds.d[k], 0);
+      exc = NULL;
+      ctl = p_mono_runtime_invoke(m_fromhandle, NULL, a1, &exc);
+      if (exc) ctl = NULL;
+    }
   }
-  if (exc || !ctl) return 0;                       /* not a Control of this process */
-  int32_t m32 = msg;
-  MonoObject *box[4] = { p_mono_value_box(dom, p_mono_get_intptr_class(), &h),
-                         p_mono_value_box(dom, k_msg, &m32),
-                         p_mono_value_box(dom, p_mono_get_intptr_class(), &wparam),
-                         p_mono_value_box(dom, p_mono_get_intptr_class(), &lparam) };
-  MonoArray *args = p_mono_array_new(dom, p_mono_get_object_class(), 4);
-  for (int i = 0; i < 4; i++)
-    p_mono_gc_wbarrier_set_arrayref(args, p_mono_array_addr_with_size(args, sizeof(void *), i), box[i]);
-  void *a2[2] = { p_mono_gchandle_get_target(h_wndproc), args };
-  MonoObject *res = p_mono_runtime_invoke(m_invoke, ctl, a2, &exc);
-  if (exc) { report_exc("Control.Invoke", exc); return 0; }
-  return res ? *(intptr_t *)p_mono_object_unbox(res) : 0;
+  if (ctl && (del = wndproc_delegate(d))) {       /* not a Control of this process otherwise */
+    int32_t m32 = msg;
+    MonoObject *box[4] = { p_mono_value_box(d, p_mono_get_intptr_class(), &h),
+                           p_mono_value_box(d, k_msg, &m32),
+                           p_mono_value_box(d, p_mono_get_intptr_class(), &wparam),
+                           p_mono_value_box(d, p_mono_get_intptr_class(), &lparam) };
+    MonoArray *args = p_mono_array_new(d, p_mono_get_object_class(), 4);
+    for (int i = 0; i < 4; i++)
+      p_mono_gc_wbarrier_set_arrayref(args, p_mono_array_addr_with_size(args, sizeof(void *), i), box[i]);
+    void *a2[2] = { del, args };
+    exc = NULL;
+    res = p_mono_runtime_invoke(m_invoke, ctl, a2, &exc);
+    if (exc) report_exc("Control.Invoke", exc);
+    else if (res) r = *(intptr_t *)p_mono_object_unbox(res);
+  }
+  p_mono_domain_set(cur, 0);
+  return r;
 }
 
 /* ------------------------------------------------------------------ X11 */
@@ -368,8 +401,8 @@ EXPORT intptr_t SendMessage(int hwnd, int msg, int wparam, intptr_t lparam)
   return (intptr_t)result;
 }
 
-/* Payload at an address whose low 32 bits equal cbData, so that the int cbData of the native
- * layout (offset 8) and the low half of lpData of the {int,int,IntPtr} layout (offset 8) agree. */
+/* Payload at an address whose low 32 bits equal cbData: then offset 8 of the struct holds cbData
+ * for the native layout and the low half of lpData for the {int,int,IntPtr} one alike. */
 static void *payload_at(int32_t cb, size_t *len)
 {
   long pg = sysconf(_SC_PAGESIZE);

@@ -28,7 +28,7 @@
  *   WINHOST_NO_DRIVES  set to disable the fake mountinfo entries.
  *   WINHOST_DEBUG      1 = log rewritten paths to stderr, 2 = log every call.
  *
- * Build: gcc -O2 -Wall -shared -fPIC -o libwinpath.so winpath.c -ldl
+ * Built by the Makefile here into bin/libwinpath.so.
  */
 #define _GNU_SOURCE
 #include <ctype.h>

@@ -1,0 +1,111 @@
+namespace eRecoveryUI_V3
+{
+    partial class Dlg_RestorePartitionInfo
+    {
+        /// <summary>
+        /// Required designer variable.
+        /// </summary>
+        private System.ComponentModel.IContainer components = null;
+
+        /// <summary>
+        /// Clean up any resources being used.
+        /// </summary>
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && (components != null))
+            {
+                components.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
+        #region Windows Form Designer generated code
+
+        private void InitializeComponent()
+        {
+            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(Dlg_RestorePartitionInfo));
+            this.pictureBox1 = new System.Windows.Forms.PictureBox();
+            this.label_Desp = new Framework.UIComponent.Label();
+            this.label_PartitionInfo = new Framework.UIComponent.Label();
+            this.button_OK = new Framework.UIComponent.Button();
+            this.button_Cancel = new Framework.UIComponent.Button();
+            ((System.ComponentModel.ISupportInitialize)(this.pictureBox1)).BeginInit();
+            this.SuspendLayout();
+            // 
+            // pictureBox1
+            // 
+            this.pictureBox1.BackColor = System.Drawing.Color.Transparent;
+            resources.ApplyResources(this.pictureBox1, "pictureBox1");
+            this.pictureBox1.Name = "pictureBox1";
+            this.pictureBox1.SizeMode = System.Windows.Forms.PictureBoxSizeMode.Zoom;
+            this.pictureBox1.TabStop = false;
+            // 
+            // label_Desp
+            // 
+            this.label_Desp.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(246)))), ((int)(((byte)(246)))), ((int)(((byte)(246)))));
+            this.label_Desp.DrawLine = false;
+            this.label_Desp.EllipsisWord = false;
+            this.label_Desp.EnabledTextColor = System.Drawing.Color.FromArgb(((int)(((byte)(2)))), ((int)(((byte)(41)))), ((int)(((byte)(68)))));
+            resources.ApplyResources(this.label_Desp, "label_Desp");
+            this.label_Desp.ForeColor = System.Drawing.Color.FromArgb(((int)(((byte)(2)))), ((int)(((byte)(41)))), ((int)(((byte)(68)))));
+            this.label_Desp.Name = "label_Desp";
+            this.label_Desp.TextAlignmentLevel = Framework.UIComponent.Label.AlignmentLevel.Normal;
+            // 
+            // label_PartitionInfo
+            // 
+            this.label_PartitionInfo.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(246)))), ((int)(((byte)(246)))), ((int)(((byte)(246)))));
+            this.label_PartitionInfo.DrawLine = false;
+            this.label_PartitionInfo.EllipsisWord = false;
+            this.label_PartitionInfo.EnabledTextColor = System.Drawing.Color.FromArgb(((int)(((byte)(2)))), ((int)(((byte)(41)))), ((int)(((byte)(68)))));
+            resources.ApplyResources(this.label_PartitionInfo, "label_PartitionInfo");
+            this.label_PartitionInfo.ForeColor = System.Drawing.Color.FromArgb(((int)(((byte)(2)))), ((int)(((byte)(41)))), ((int)(((byte)(68)))));
+            this.label_PartitionInfo.Name = "label_PartitionInfo";
+            this.label_PartitionInfo.TextAlignmentLevel = Framework.UIComponent.Label.AlignmentLevel.Normal;
+            // 
+            // button_OK
+            // 
+            this.button_OK.AutoResizeWithText = false;
+            this.button_OK.DisableTextColor = System.Drawing.Color.FromArgb(((int)(((byte)(90)))), ((int)(((byte)(90)))), ((int)(((byte)(90)))));
+            this.button_OK.EnabledTextColor = System.Drawing.Color.White;
+            resources.ApplyResources(this.button_OK, "button_OK");
+            this.button_OK.ForeColor = System.Drawing.Color.White;
+            this.button_OK.Name = "button_OK";
+            this.button_OK.UseVisualStyleBackColor = false;
+            this.button_OK.Click += new System.EventHandler(this.button_OK_Click);
+            // 
+            // button_Cancel
+            // 
+            this.button_Cancel.AutoResizeWithText = false;
+            this.button_Cancel.DisableTextColor = System.Drawing.Color.FromArgb(((int)(((byte)(90)))), ((int)(((byte)(90)))), ((int)(((byte)(90)))));
+            this.button_Cancel.EnabledTextColor = System.Drawing.Color.White;
+            resources.ApplyResources(this.button_Cancel, "button_Cancel");
+            this.button_Cancel.ForeColor = System.Drawing.Color.White;
+            this.button_Cancel.Name = "button_Cancel";
+            this.button_Cancel.UseVisualStyleBackColor = false;
+            this.button_Cancel.Click += new System.EventHandler(this.button_Cancel_Click);
+            // 
+            // Dlg_RestorePartitionInfo
+            // 
+            resources.ApplyResources(this, "$this");
+            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Dpi;
+            this.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(246)))), ((int)(((byte)(246)))), ((int)(((byte)(246)))));
+            this.Controls.Add(this.button_Cancel);
+            this.Controls.Add(this.button_OK);
+            this.Controls.Add(this.label_PartitionInfo);
+            this.Controls.Add(this.label_Desp);
+            this.Controls.Add(this.pictureBox1);
+            this.Name = "Dlg_RestorePartitionInfo";
+            ((System.ComponentModel.ISupportInitialize)(this.pictureBox1)).EndInit();
+            this.ResumeLayout(false);
+
+        }
+
+        #endregion
+
+        private System.Windows.Forms.PictureBox pictureBox1;
+        private Framework.UIComponent.Label label_Desp;
+        private Framework.UIComponent.Label label_PartitionInfo;
+        private Framework.UIComponent.Button button_OK;
+        private Framework.UIComponent.Button button_Cancel;
+    }
+}
