@@ -32,7 +32,16 @@ namespace eRecoveryService
             IDictionary Props = new Hashtable();
             Props["port"] = ServiceUri.Port;
             Props["bindTo"] = "127.0.0.1";
-            ChannelServices.RegisterChannel(new TcpServerChannel(Props, null), false);
+            try
+            {
+                ChannelServices.RegisterChannel(new TcpServerChannel(Props, null), false);
+            }
+            catch (System.Net.Sockets.SocketException e)
+            {
+                // One service a machine: the port is taken when it already runs.
+                Console.Error.WriteLine("eRecoveryService: " + ServiceUri + ": " + e.Message);
+                return;
+            }
             RemotingConfiguration.RegisterWellKnownServiceType(typeof(eRecoveryService), ServiceUri.AbsolutePath.TrimStart('/'), WellKnownObjectMode.Singleton);
             Console.WriteLine("eRecoveryService listening at " + ServiceUri);
             Thread.Sleep(Timeout.Infinite);
