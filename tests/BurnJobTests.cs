@@ -5,16 +5,17 @@ using System.IO;
 using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
-using eRecoveryKernel;
+using eRecoveryUI_V3;
 using Xunit;
 
 namespace eRecovery.Tests
 {
     /// <summary>
-    /// UI jobs U2 and U3 on the engine side: the burn classes (BurnFactoryClass, BurnAppClass) with
-    /// the burner stand-in, driven disc by disc as the engine's prepare (6021x/0) and start (6021x/1)
-    /// requests do, on a copy of the sample machine whose discs hold 1 MB, so that the data takes
-    /// two discs. A window of the test receives the burner's 1526 messages. Runs under stubs/run.
+    /// UI jobs U2 and U3: the burn classes (BurnFactoryClass, BurnAppClass) with the burner
+    /// stand-in, driven disc by disc as the engine's prepare (6021x/0) and start (6021x/1) requests
+    /// do, on a copy of the sample machine whose discs hold 1 MB, so that the data takes two discs
+    /// (a window of the test receives the burner's 1526 messages); and the UI's disc check against
+    /// the engine window. Runs under stubs/run.
     /// </summary>
     public class BurnJobTests : IDisposable
     {
@@ -57,6 +58,22 @@ namespace eRecovery.Tests
             Target.GetType().GetProperty(szProperty).SetValue(Target, Value);
         }
 
+        /// <summary>Runs Body on an STA thread (windows and their messages need one).</summary>
+        private static void OnUiThread(Action Body, int nSeconds)
+        {
+            Exception failure = null;
+            Thread ui = new Thread(() =>
+            {
+                try { Body(); }
+                catch (Exception e) { failure = e; }
+            });
+            ui.SetApartmentState(ApartmentState.STA);
+            ui.Start();
+            Assert.True(ui.Join(TimeSpan.FromSeconds(nSeconds)), "UI thread hung");
+            if (failure != null)
+                throw new Exception("UI thread failed", failure);
+        }
+
         private void SetSize(string szFile, long nLength)
         {
             using (FileStream fs = new FileStream(szMachine + "/" + szFile, FileMode.Open))
@@ -70,50 +87,37 @@ namespace eRecovery.Tests
         private List<List<KeyValuePair<int, int>>> BurnAll(string szClass, string szHidden)
         {
             var Discs = new List<List<KeyValuePair<int, int>>>();
-            Exception failure = null;
-            Thread ui = new Thread(() =>
+            OnUiThread(() =>
             {
-                try
+                object Burn = Activator.CreateInstance(typeof(global::eRecoveryKernel.PARTITION_INFO).Assembly.GetType("eRecoveryKernel." + szClass));
+                Set(Burn, "bLogValue", false);
+                Set(Burn, "InstallPath", @"C:\Program Files\Alririo\Empowering Technology\eRecovery");
+                Set(Burn, "HiddenDriverLetter", szHidden);
+                Set(Burn, "ODDid", 0);
+                Set(Burn, "Verify", true);
+                Assert.True((bool)Call(Burn, "BurnInit"));
+                Assert.True((bool)Call(Burn, "InitialToBeBurnDataList"));
+                do
                 {
-                    object Burn = Activator.CreateInstance(typeof(PARTITION_INFO).Assembly.GetType("eRecoveryKernel." + szClass));
-                    Set(Burn, "bLogValue", false);
-                    Set(Burn, "InstallPath", @"C:\Program Files\Alririo\Empowering Technology\eRecovery");
-                    Set(Burn, "HiddenDriverLetter", szHidden);
-                    Set(Burn, "ODDid", 0);
-                    Set(Burn, "Verify", true);
-                    Assert.True((bool)Call(Burn, "BurnInit"));
-                    Assert.True((bool)Call(Burn, "InitialToBeBurnDataList"));
-                    do
+                    using (BurnWindow Window = new BurnWindow())
                     {
-                        using (BurnWindow Window = new BurnWindow())
+                        Set(Burn, "eRyKnlHwnd", Window.Handle.ToInt32());
+                        Assert.Equal(0, (int)Call(Burn, "GetDiscInfo"));          // COPY_TO_CD_SUCCESS
+                        Call(Burn, "PrepareThisBurnDataList");
+                        Call(Burn, "StartBurn");
+                        DateTime End = DateTime.Now.AddSeconds(60);
+                        while (!Window.Messages.Any(m => m.Key == 60504 || m.Key == 60503 || m.Key == 60511) && DateTime.Now < End)
                         {
-                            Set(Burn, "eRyKnlHwnd", Window.Handle.ToInt32());
-                            Assert.Equal(0, (int)Call(Burn, "GetDiscInfo"));          // COPY_TO_CD_SUCCESS
-                            Call(Burn, "PrepareThisBurnDataList");
-                            Call(Burn, "StartBurn");
-                            DateTime End = DateTime.Now.AddSeconds(60);
-                            while (!Window.Messages.Any(m => m.Key == 60504 || m.Key == 60503 || m.Key == 60511) && DateTime.Now < End)
-                            {
-                                Application.DoEvents();
-                                Thread.Sleep(20);
-                            }
-                            Discs.Add(Window.Messages);
+                            Application.DoEvents();
+                            Thread.Sleep(20);
                         }
-                        Assert.True((bool)Call(Burn, "EjectODD"));
+                        Discs.Add(Window.Messages);
                     }
-                    while (!(bool)Call(Burn, "IsBurnProcessFinish") && Discs.Count < 5);
-                    Assert.True((bool)Call(Burn, "BurnClose"));
+                    Assert.True((bool)Call(Burn, "EjectODD"));
                 }
-                catch (Exception e)
-                {
-                    failure = e;
-                }
-            });
-            ui.SetApartmentState(ApartmentState.STA);
-            ui.Start();
-            Assert.True(ui.Join(TimeSpan.FromSeconds(200)), "burn hung");
-            if (failure != null)
-                throw new Exception("burn failed", failure);
+                while (!(bool)Call(Burn, "IsBurnProcessFinish") && Discs.Count < 5);
+                Assert.True((bool)Call(Burn, "BurnClose"));
+            }, 200);
 
             // every disc: burn and verify run to 100 % and the burner reports it finished
             foreach (var Messages in Discs)
@@ -170,6 +174,39 @@ namespace eRecovery.Tests
             string[] Apps = Directory.GetFiles(szMachine + "/C/ALRIRIO/Preload/AutoRun", "*", SearchOption.AllDirectories)
                 .Select(s => s.Substring((szMachine + "/C/ALRIRIO/Preload/AutoRun").Length)).Where(s => s.StartsWith("/APP/") || s.StartsWith("/DRV/")).ToArray();
             Assert.Equal(Apps.OrderBy(s => s), Disc1.Concat(Disc2).Where(s => s.StartsWith("/APP/") || s.StartsWith("/DRV/")).OrderBy(s => s));
+        }
+
+        [Fact]
+        public void WrittenDiscBringsTheBlankDiscReminderUntilEjected()
+        {
+            File.WriteAllText(szMachine + "/machine.ini", File.ReadAllText(szMachine + "/machine.ini").Replace("Disc=Blank", "Disc=Written"));
+            OnUiThread(() =>
+            {
+                using (Form Kernel = new global::eRecoveryKernel.eRecoveryKernel())
+                {
+                    int hwnd = Kernel.Handle.ToInt32();
+                    eRyImport.SendMessage(hwnd, 1528, 60201, 1);           // WP_BURN_FACTORY, as BurnFlow
+
+                    // BurnFlow's test: not burnable but supported shows Dlg_BlankDiscRemind
+                    Dlg_CheckDisc Check = new Dlg_CheckDisc(hwnd);
+                    Check.ShowDialog();
+                    Assert.False(Check.bIsBurnable);
+                    Assert.True(Check.bIsSupport);
+
+                    // BurnFlow ejects before the reminder: the next disc is blank
+                    eRyImport.PostMessage(hwnd, 1528, 60219, 0);          // WP_EJECT_ODD
+                    DateTime End = DateTime.Now.AddSeconds(10);
+                    while (!File.ReadAllText(szMachine + "/machine.ini").Contains("Disc=Blank") && DateTime.Now < End)
+                        Application.DoEvents();
+                    Check = new Dlg_CheckDisc(hwnd);
+                    Check.ShowDialog();
+                    Assert.True(Check.bIsBurnable);
+
+                    // Abort clears the engine: no burn class answers the next check
+                    eRyImport.SendMessage(hwnd, 1528, 60220, 0);           // WP_BURN_CLEAR
+                    Assert.Equal(4, eRyImport.SendMessage(hwnd, 1528, 60209, 0).ToInt32());   // LP_DISC_UNKNOWN
+                }
+            }, 60);
         }
     }
 }

@@ -20,7 +20,6 @@ namespace eRecovery.Tests
     /// copy of the sample machine; a window of the test is the registered UI window that gets the posts
     /// and WM_COPYDATA strings. Needs the stubs/run environment (libwinpath, libuser32, DISPLAY).
     /// </summary>
-    [Collection("Machine")]
     public class KernelWindowTests : IDisposable
     {
         private const string ERECOVERY_KEY = "SOFTWARE\\alririo\\Empowering Technology 3.0\\eRecovery";
@@ -33,6 +32,7 @@ namespace eRecovery.Tests
         private readonly string szMachine = Path.Combine(Path.GetTempPath(), "kwin_" + Guid.NewGuid().ToString("N"));
         private readonly string szOldRoot = Environment.GetEnvironmentVariable("WINHOST_ROOT");
         private readonly int nServicePort = FreePort();
+        private readonly object OldServiceUrl;
         private KernelForm Kernel;
         private Receiver UI;
         private int hKernel;
@@ -69,7 +69,10 @@ namespace eRecovery.Tests
             Directory.CreateDirectory(szInstall);
             Environment.SetEnvironmentVariable("WINHOST_ROOT", szMachine);
             using (RegistryKey Key = Registry.LocalMachine.CreateSubKey(ERECOVERY_KEY))
+            {
+                OldServiceUrl = Key.GetValue("ServiceUrl");
                 Key.SetValue("ServiceUrl", "tcp://localhost:" + nServicePort + "/eRecoveryService");
+            }
         }
 
         private void StartKernel()
@@ -96,7 +99,10 @@ namespace eRecovery.Tests
             if (UI != null)
                 UI.Invoke((Action)(() => { if (!Kernel.IsDisposed) Kernel.Close(); UI.Close(); Application.ExitThread(); }));
             using (RegistryKey Key = Registry.LocalMachine.CreateSubKey(ERECOVERY_KEY))
-                Key.DeleteValue("ServiceUrl", false);
+            {
+                if (OldServiceUrl == null) Key.DeleteValue("ServiceUrl", false);
+                else Key.SetValue("ServiceUrl", OldServiceUrl);
+            }
             Environment.SetEnvironmentVariable("WINHOST_ROOT", szOldRoot);
             Directory.Delete(szMachine, true);
         }
@@ -310,7 +316,7 @@ namespace eRecovery.Tests
             Post(16, 0);
             WaitFor(() => Kernel.IsDisposed, "closed window");
             Assert.False(Directory.Exists(szMachine + "/F"));
-            Assert.Equal(0, FindWindow(null, "eRecovery Main"));
+            Assert.NotEqual(hKernel, FindWindow(null, "eRecovery Main"));
         }
     }
 }

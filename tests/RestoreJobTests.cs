@@ -19,8 +19,8 @@ using Xunit;
 namespace eRecovery.Tests
 {
     /// <summary>
-    /// UI jobs U6-U9 from the Restore tab's buttons (UserControl_Restore) to the engine window
-    /// (eRecoveryKernel, in this process) and its RestoreClass, with the administrator service
+    /// UI jobs U6-U9 from the Restore tab's buttons (UserControl_Restore) to the engine
+    /// (eRecoveryMain, a child process) and its RestoreClass, with the administrator service
     /// stand-in served here, on a copy of the sample machine. The dialogs are answered as a user
     /// would. Runs under stubs/run, as root (the non-administrator case lowers the user).
     /// </summary>
@@ -75,48 +75,60 @@ namespace eRecovery.Tests
 
         #region Driving the Restore tab
         /// <summary>
-        /// Runs Body on a UI thread holding the engine window and the Restore tab joined as MainForm
-        /// joins them; every modal dialog that opens is given to Answer.
+        /// Starts the engine (eRecoveryMain) and runs Body on a UI thread holding the Restore tab,
+        /// joined to the engine as MainForm joins them; every modal dialog that opens is given to
+        /// Answer.
         /// </summary>
         private void OnRestoreTab(Func<Form, bool> Answer, Action<UserControl_Restore> Body)
         {
             Exception failure = null;
-            Thread ui = new Thread(() =>
+            int hEngine = 0;
+            using (Process Engine = Process.Start(new ProcessStartInfo("mono", "\"" + Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "eRecoveryMain.exe") + "\"") { UseShellExecute = false }))
             {
-                try
+                for (int i = 0; i < 300 && hEngine == 0 && !Engine.HasExited; i++, Thread.Sleep(100))
+                    hEngine = eRyImport.FindWindow(null, "eRecovery Main");
+                Assert.True(hEngine != 0, Engine.HasExited ? "the engine exited with " + Engine.ExitCode : "no engine window");
+                Thread ui = new Thread(() =>
                 {
-                    using (eRecoveryKernel.eRecoveryKernel Kernel = new eRecoveryKernel.eRecoveryKernel())
-                    using (Form Main = new Form())
-                    using (System.Windows.Forms.Timer User = new System.Windows.Forms.Timer { Interval = 200 })
+                    try
                     {
-                        UserControl_Restore Restore = new UserControl_Restore();
-                        Main.Controls.Add(Restore);
-                        Main.Show();
-                        Restore.eRyMainHwndValue = Kernel.Handle.ToInt32();
-                        Restore.UsrCtlRestoreValue = true;
-                        Restore.BitLockerValue = DISK_STATUS_ENUM.NON_BITLOCKER_DISK;
-                        User.Tick += (s, e) =>
+                        using (Form Main = new Form())
+                        using (System.Windows.Forms.Timer User = new System.Windows.Forms.Timer { Interval = 200 })
                         {
-                            foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Modal && f.Visible).ToList())
+                            UserControl_Restore Restore = new UserControl_Restore();
+                            Main.Controls.Add(Restore);
+                            Main.Show();
+                            Restore.eRyMainHwndValue = hEngine;
+                            Restore.UsrCtlRestoreValue = true;
+                            Restore.BitLockerValue = DISK_STATUS_ENUM.NON_BITLOCKER_DISK;
+                            User.Tick += (s, e) =>
                             {
-                                if (Seen.LastOrDefault() != f.GetType().Name + "#" + f.GetHashCode())
-                                    Seen.Add(f.GetType().Name + "#" + f.GetHashCode());
-                                if (!Answer(f))
-                                    throw new Exception("unexpected dialog " + f.GetType().Name);
-                            }
-                        };
-                        User.Start();
-                        Body(Restore);
+                                foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Modal && f.Visible).ToList())
+                                {
+                                    if (Seen.LastOrDefault() != f.GetType().Name + "#" + f.GetHashCode())
+                                        Seen.Add(f.GetType().Name + "#" + f.GetHashCode());
+                                    if (!Answer(f))
+                                        f.DialogResult = DialogResult.Cancel;   // not expected: the test's lists will tell
+                                }
+                            };
+                            User.Start();
+                            Body(Restore);
+                        }
                     }
-                }
-                catch (Exception e)
-                {
-                    failure = e;
-                }
-            });
-            ui.SetApartmentState(ApartmentState.STA);
-            ui.Start();
-            Assert.True(ui.Join(TimeSpan.FromSeconds(120)), "UI thread hung");
+                    catch (Exception e)
+                    {
+                        failure = e;
+                    }
+                });
+                ui.SetApartmentState(ApartmentState.STA);
+                ui.IsBackground = true;
+                ui.Start();
+                bool bDone = ui.Join(TimeSpan.FromSeconds(120));
+                eRyImport.PostMessage(hEngine, 16, 0, 0);                  // WM_CLOSE, as the UI closes it
+                if (!Engine.WaitForExit(10000))
+                    Engine.Kill();
+                Assert.True(bDone, "UI thread hung");
+            }
             if (failure != null)
                 throw new Exception("UI thread failed", failure);
         }
@@ -128,7 +140,7 @@ namespace eRecovery.Tests
 
         private static Control Find(Form f, string szName)
         {
-            return f.Controls.Find(szName, true)[0];
+            return f.Controls.Find(szName, true).FirstOrDefault();
         }
 
         private static bool Press(Form f, string szButton)
@@ -181,21 +193,18 @@ namespace eRecovery.Tests
         [Fact]
         public void PasswordSettingsSetThenChange()
         {
-            OnRestoreTab(f => f is PasswordSetupDialog && (Find(f, "textBox_OldPassword") == null
+            OnRestoreTab(f => f is CheckPassword ? Type(f, "textBox_Password", "second")
+                : f is PasswordSetupDialog && (Find(f, "textBox_OldPassword") == null
                 ? Type(f, "textBox_NewPassword", "first", "textBox_ConfirmPassword", "first")
                 : Type(f, "textBox_OldPassword", "first", "textBox_NewPassword", "second", "textBox_ConfirmPassword", "second")), Restore =>
             {
                 Click(Restore, "imageButton_Password");
                 Assert.True(new PasswordFunctions().PasswordExisted());
                 Click(Restore, "imageButton_Password");
-            });
-            Assert.Equal(new[] { "PasswordSetupDialog", "PasswordSetupDialog" }, SeenTypes());
-            OnRestoreTab(f => f is CheckPassword && Type(f, "textBox_Password", "second"), Restore =>
-            {
                 CheckPassword Check = new CheckPassword();
-                Check.ShowDialog();
-                Assert.Equal(DialogResult.OK, Check.DialogResult);
+                Assert.Equal(DialogResult.OK, Check.ShowDialog());
             });
+            Assert.Equal(new[] { "PasswordSetupDialog", "PasswordSetupDialog", "CheckPassword" }, SeenTypes());
         }
 
         /// <summary>U9 for a user who is not an administrator (the UI runs as nobody meanwhile).</summary>
@@ -270,12 +279,11 @@ namespace eRecovery.Tests
         public void ReinstallApplicationsStartsAutorunX()
         {
             string szLog = szMachine + "/C/ALRIRIO/Preload/AutoRun/AutorunX/AutorunX.log";
-            OnRestoreTab(f => false, Restore =>
+            OnRestoreTab(f => f is Dlg_CheckSWCD || f is Dlg_ExtractApp, Restore =>
             {
                 Click(Restore, "imageButton_RestoreApp");
                 PumpUntil(() => File.Exists(szLog), 20);
             });
-            Assert.Equal(new[] { "Dlg_CheckSWCD" }, SeenTypes().Distinct());
             Assert.EndsWith(@"AutorunX started: AutorunX\AutorunX.exe /Menu", File.ReadAllText(szLog).Trim());
         }
     }

@@ -628,7 +628,7 @@ namespace eRecoveryKernel
             if (Directory.Exists(szFolder))
             {
 
-                string[] ApplicationDirs = Directory.GetDirectories(szFolder);
+                string[] ApplicationDirs = Array.ConvertAll(Directory.GetDirectories(szFolder), d => d.Replace('/', '\\'));
 
                 foreach (string AppData in ApplicationDirs)
                 {
@@ -637,7 +637,7 @@ namespace eRecoveryKernel
                     // never counted twice.
                     if (string.Compare(AppData,(szFolder + @"\AutorunX"),StringComparison.OrdinalIgnoreCase)!=0)//先比對看看有沒有是autoruns folder
                     {
-                    string[] subApplic = Directory.GetDirectories(AppData);
+                    string[] subApplic = Array.ConvertAll(Directory.GetDirectories(AppData), d => d.Replace('/', '\\'));
 
                     
                         foreach (string subAppdata in subApplic)

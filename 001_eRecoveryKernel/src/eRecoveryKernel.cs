@@ -111,7 +111,7 @@ namespace eRecoveryKernel
 
         protected override void WndProc(ref Message m)
         {
-            int nWParam = m.WParam.ToInt32();
+            int nWParam = (int)m.WParam.ToInt64();
             int nLParam = (int)m.LParam.ToInt64();
             try
             {

@@ -140,6 +140,17 @@ namespace Framework.UIComponent
             }
         }
 
+        /// <summary>
+        /// A modal window that ends itself with Dispose gives its owner back, as on Windows
+        /// (Mono's ShowDialog would otherwise keep the owner disabled).
+        /// </summary>
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && Modal)
+                OnFormClosed(new FormClosedEventArgs(CloseReason.None));
+            base.Dispose(disposing);
+        }
+
         private int DrawFitted(Graphics g, Image img, int nX, int nMax)
         {
             int nH = Math.Min(img.Height, nMax);
@@ -174,6 +185,17 @@ namespace Framework.UIComponent
             MinimizeBox = false;
             ShowInTaskbar = false;
             StartPosition = FormStartPosition.CenterParent;
+        }
+
+        /// <summary>
+        /// A modal window that ends itself with Dispose gives its owner back, as on Windows
+        /// (Mono's ShowDialog would otherwise keep the owner disabled).
+        /// </summary>
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && Modal)
+                OnFormClosed(new FormClosedEventArgs(CloseReason.None));
+            base.Dispose(disposing);
         }
     }
 }
