@@ -61,9 +61,10 @@ namespace eRecovery.Tests
             Exception failure = null;
             Thread ui = new Thread(() =>
             {
+                Form form = null;
                 try
                 {
-                    Form form = Program.CreateMainForm(new string[0]);
+                    form = Program.CreateMainForm(new string[0]);
                     Control backup = Field(form, "userControl_Backup1"), restore = Field(form, "userControl_Restore1");
                     Assert.False(Enabled(backup, "imageButton_BackupFac"));
                     Assert.False(Enabled(restore, "imageButton_RestoreApp"));
@@ -88,6 +89,15 @@ namespace eRecovery.Tests
                 catch (Exception e)
                 {
                     failure = e;
+                }
+                finally
+                {
+                    // A failed run must not leave its engine to the next test.
+                    if (form != null && !form.IsDisposed)
+                    {
+                        form.Close();
+                        PumpUntil(() => false, 2);
+                    }
                 }
             });
             ui.SetApartmentState(ApartmentState.STA);

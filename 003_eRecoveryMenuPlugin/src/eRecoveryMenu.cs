@@ -12,6 +12,7 @@ using Framework.Library;
 using Framework.Utility;
 using System.Resources;
 using Microsoft.Win32;
+using Registry = Microsoft.Win32.Registry;
 using Microsoft.VisualBasic.CompilerServices;
 
 namespace eRecoveryMenuPlugin
