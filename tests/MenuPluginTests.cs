@@ -57,6 +57,7 @@ namespace eRecovery.Tests
             Exception failure = null;
             Thread ui = new Thread(() =>
             {
+                Form Host = new Form();        // the launcher's own window, whose loop the plug-in's timer needs
                 ISlideMenu Plugin = new eRecoveryMenuPlugin.eRecoveryMenuPlugin();
                 Plugin.OnUpdateMenu += (sender, e) =>
                 {
@@ -75,9 +76,9 @@ namespace eRecovery.Tests
                     {
                         failure = ex;
                     }
-                    Application.ExitThread();
+                    Host.Close();
                 };
-                Application.Run();
+                Application.Run(Host);
             });
             ui.SetApartmentState(ApartmentState.STA);
             ui.IsBackground = true;

@@ -41,7 +41,8 @@ namespace eRecovery.Tests
         {
             string szSample = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../stubs/machine"));
             Process.Start("cp", "-a " + szSample + " " + szMachine).WaitForExit();
-            File.Delete(szMachine + "/shutdown.log");
+            foreach (string szRunFile in new[] { "/shutdown.log", "/boot.ini", "/Harddisk0/Partition1/Restore.dat" })
+                File.Delete(szMachine + szRunFile);          // left by runs on the sample machine
             Environment.SetEnvironmentVariable("WINHOST_ROOT", szMachine);
             if (s_szServiceUrl == null)
             {
@@ -83,6 +84,9 @@ namespace eRecovery.Tests
         {
             Exception failure = null;
             int hEngine = 0;
+            for (int i = 0; i < 100 && eRyImport.FindWindow(null, "eRecovery Main") != 0; i++)
+                Thread.Sleep(100);
+            Assert.True(eRyImport.FindWindow(null, "eRecovery Main") == 0, "another engine is open on this display");
             using (Process Engine = Process.Start(new ProcessStartInfo("mono", "\"" + Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "eRecoveryMain.exe") + "\"") { UseShellExecute = false }))
             {
                 for (int i = 0; i < 300 && hEngine == 0 && !Engine.HasExited; i++, Thread.Sleep(100))
