@@ -786,7 +786,7 @@ namespace eRecoveryKernel
                     TotalSize += fileInfo[j].Length;
                     if (BurnUbkType != BURN_UBK_TYPE.CURRENT_SYSTEM)
                     {
-                        DestinationPath = ParseSourceFileToDestination(fileInfo[j].FullName, szRemoveUbkSubfolder, fileInfo[j].Name);
+                        DestinationPath = ParseSourceFileToDestination(szTargetPath + "\\" + fileInfo[j].Name, szRemoveUbkSubfolder, fileInfo[j].Name);
                     }
                     else
                     {

@@ -8,7 +8,8 @@ using Framework.Utility;
 namespace eRecoveryUI_V3
 {
     /// <summary>
-    /// Shown by Wizard_BackupProgress when the engine reports the backup finished (60105): the name of the new backup point.
+    /// Shown by Wizard_BackupProgress when the engine reports the backup finished (60105): the name
+    /// of the new backup point.
     /// </summary>
     public partial class DLG_Backup_Success : Dialog
     {

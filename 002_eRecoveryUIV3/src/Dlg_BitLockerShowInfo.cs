@@ -8,7 +8,9 @@ using Framework.Utility;
 namespace eRecoveryUI_V3
 {
     /// <summary>
-    /// Shown instead of creating or restoring a user backup when the engine reports a BitLocker disk (60018): the imaging engine cannot read an encrypted partition; the caller stops after OK.
+    /// Shown instead of creating or restoring a user backup when the engine reports a BitLocker
+    /// disk (60018): the imaging engine cannot read an encrypted partition; the caller stops after
+    /// OK.
     /// </summary>
     public partial class Dlg_BitLockerShowInfo : Dialog
     {

@@ -8,7 +8,8 @@ using Framework.Utility;
 namespace eRecoveryUI_V3
 {
     /// <summary>
-    /// Shown when the chosen backup partition cannot be written (BaseFunction.IsLocked): the caller asks again (create) or clears the list (manage) after OK.
+    /// Shown when the chosen backup partition cannot be written (BaseFunction.IsLocked): the caller
+    /// asks again (create) or clears the list (manage) after OK.
     /// </summary>
     public partial class Dlg_DeviceNotAvailable : Dialog
     {

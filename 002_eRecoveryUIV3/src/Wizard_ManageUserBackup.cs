@@ -1,11 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
-using System.Runtime.InteropServices;
 using System.Drawing;
 using Framework.UIComponent;
 using Framework.Utility;
-using Framework.PasswordCenter;
 using eRecoveryUI_V3.TextResource;
 using Framework.Library.Enum;
 

@@ -217,6 +217,5 @@ namespace eRecoveryUI_V3.TextResource {
                 return ResourceManager.GetString("Disc_Finish", resourceCulture);
             }
         }
-        // @@KEYS@@
     }
 }
