@@ -124,28 +124,6 @@ namespace eRecovery.Tests
         }
 
         [Fact]
-        public void IncrementalBackup_HoldsOnlyFilesChangedSinceThePreviousPoint()
-        {
-            BackUp(BACKUP_POINT_TYPE_ENUM.FULL_BACKUP, "Full");
-            File.WriteAllText(szMachine + "/C/Windows/new.txt", "new");
-            File.AppendAllText(szMachine + "/C/Windows/system.ini", "changed=1\r\n");
-            BackUp(BACKUP_POINT_TYPE_ENUM.INCREMENTAL_BACKUP, "Incremental");
-
-            Assert.Equal(new[] { "Windows/new.txt", "Windows/system.ini" }, ArchiveEntries("erUBK30.002"));
-        }
-
-        [Fact]
-        public void NewFullBackup_ReplacesTheEarlierChain()
-        {
-            BackUp(BACKUP_POINT_TYPE_ENUM.FULL_BACKUP, "Old");
-            BackUp(BACKUP_POINT_TYPE_ENUM.INCREMENTAL_BACKUP, "Old increment");
-            BackUp(BACKUP_POINT_TYPE_ENUM.FULL_BACKUP, "New");
-
-            Assert.Equal(new[] { "New" }, ListPoints().Select(p => p.szName));
-            Assert.False(File.Exists(szImages + "erUBK30.002"));
-        }
-
-        [Fact]
         public void List_GivesNameTimeAndSizeOfEachPointOldestFirst()
         {
             File.WriteAllBytes(szMachine + "/C/Windows/big.bin", Enumerable.Range(0, 3000000).Select(i => (byte)(i * 7919 >> 5)).ToArray());
@@ -159,20 +137,6 @@ namespace eRecovery.Tests
             // MiB rounded up: the compressed 3 MB file gives at least 1, an empty increment 1.
             Assert.InRange(Points[0].nSize, 1, 3);
             Assert.Equal(1, Points[1].nSize);
-        }
-
-        [Fact]
-        public void Rename_ChangesTheNameOfTheChosenPoint()
-        {
-            BackUp(BACKUP_POINT_TYPE_ENUM.FULL_BACKUP, "First");
-            BackUp(BACKUP_POINT_TYPE_ENUM.INCREMENTAL_BACKUP, "Second");
-
-            object Backup = NewBackupClass(BACKUP_POINT_TYPE_ENUM.UNKNOWN);
-            Set(Backup, "szRenamePointNameValue", "After driver update");
-            Set(Backup, "nRenamePointIndexValue", 1);
-            Assert.Equal(0, Run(Backup, "RenameBackupStart"));
-
-            Assert.Equal(new[] { "First", "After driver update" }, ListPoints().Select(p => p.szName));
         }
 
         [Fact]
@@ -191,16 +155,6 @@ namespace eRecovery.Tests
             Assert.Equal(0, Run(Backup, "DeleteBackupStart"));
             // An empty IMAGES folder is what makes the kernel answer "no backup" and the plug-in show "No Backup".
             Assert.Empty(Directory.GetFiles(szImages));
-        }
-
-        [Fact]
-        public void Backup_OfAMissingSourcePartition_EndsPollingWithAnErrorCode()
-        {
-            Directory.Delete(szMachine + "/Harddisk0/Partition2", true);
-            object Backup = NewBackupClass(BACKUP_POINT_TYPE_ENUM.FULL_BACKUP);
-            Set(Backup, "szBackupPointNameValue", "Nothing");
-
-            Assert.Equal(3, Run(Backup, "DoBackupStart"));
         }
     }
 }

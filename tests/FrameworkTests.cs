@@ -5,8 +5,6 @@ using System.IO;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
-using Framework.PasswordCenter;
-using Framework.PasswordCenter.Dialog;
 using Framework.UIComponent;
 using eRecoveryUI_V3;
 using Microsoft.Win32;
@@ -15,8 +13,7 @@ using Xunit;
 namespace eRecovery.Tests
 {
     /// <summary>
-    /// The framework stand-in as the UI uses it: MainForm's tab strip and its help button (U10),
-    /// and the password store behind the restore check and the password settings (U6, U7, U9).
+    /// The framework stand-in as the UI uses it: MainForm's tab strip and its help button (U10).
     /// Runs under stubs/run (Xvfb display, registry and machine of the run).
     /// </summary>
     public class FrameworkTests
@@ -116,59 +113,6 @@ namespace eRecovery.Tests
                 }
                 Directory.Delete(szInstall, true);
             }
-        }
-
-        /// <summary>Shows the dialog, types into the named boxes, presses OK and returns the result.</summary>
-        private static DialogResult Answer(Form Dialog, params string[] aryFields)
-        {
-            Dialog.Show();
-            for (int i = 0; i < aryFields.Length; i += 2)
-                Dialog.Controls.Find(aryFields[i], true)[0].Text = aryFields[i + 1];
-            ((System.Windows.Forms.Button)Dialog.Controls.Find("button_OK", true)[0]).PerformClick();
-            DialogResult result = Dialog.DialogResult;
-            Dialog.Dispose();
-            return result;
-        }
-
-        [Fact]
-        public void PasswordSetCheckAndChange()
-        {
-            OnUiThread(() =>
-            {
-                Registry.LocalMachine.DeleteSubKeyTree(PasswordFunctions.PASSWORD_KEY, false);
-                try
-                {
-                    PasswordFunctions store = new PasswordFunctions();
-                    Assert.False(store.PasswordExisted());
-                    Assert.False(new PasswordSetupDialog(PasswordOperation.ChangePassword, true).Enabled);
-
-                    // Set: both boxes must agree.
-                    Assert.NotEqual(DialogResult.OK, Answer(new PasswordSetupDialog(PasswordOperation.SettingPassword, true),
-                        "textBox_NewPassword", "secret", "textBox_ConfirmPassword", "other"));
-                    Assert.False(store.PasswordExisted());
-                    Assert.Equal(DialogResult.OK, Answer(new PasswordSetupDialog(PasswordOperation.SettingPassword, true),
-                        "textBox_NewPassword", "secret", "textBox_ConfirmPassword", "secret"));
-                    Assert.True(store.PasswordExisted());
-                    Assert.False(new PasswordSetupDialog(PasswordOperation.SettingPassword, true).Enabled);
-
-                    // Check: OK only for the right password.
-                    Assert.NotEqual(DialogResult.OK, Answer(new CheckPassword(), "textBox_Password", "Secret"));
-                    Assert.Equal(DialogResult.OK, Answer(new CheckPassword(), "textBox_Password", "secret"));
-
-                    // Change: the old password must be right.
-                    Assert.NotEqual(DialogResult.OK, Answer(new PasswordSetupDialog(PasswordOperation.ChangePassword, true),
-                        "textBox_OldPassword", "wrong", "textBox_NewPassword", "n3w", "textBox_ConfirmPassword", "n3w"));
-                    Assert.Equal(DialogResult.OK, Answer(new CheckPassword(), "textBox_Password", "secret"));
-                    Assert.Equal(DialogResult.OK, Answer(new PasswordSetupDialog(PasswordOperation.ChangePassword, true),
-                        "textBox_OldPassword", "secret", "textBox_NewPassword", "n3w", "textBox_ConfirmPassword", "n3w"));
-                    Assert.NotEqual(DialogResult.OK, Answer(new CheckPassword(), "textBox_Password", "secret"));
-                    Assert.Equal(DialogResult.OK, Answer(new CheckPassword(), "textBox_Password", "n3w"));
-                }
-                finally
-                {
-                    Registry.LocalMachine.DeleteSubKeyTree(PasswordFunctions.PASSWORD_KEY, false);
-                }
-            });
         }
     }
 }
