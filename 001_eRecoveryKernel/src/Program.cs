@@ -234,7 +234,7 @@ namespace eRecoveryKernel
             // rather than opening an existing one.
             SingleInstanceMutex = new Mutex(true, "49C0D794-8E42-4e24-9415-A506CEA9A50A", out CreateNew);
             // Mono keeps a named mutex inside its process, so a running engine's window counts too.
-            if (CreateNew == false || eRecoveryKernel.FindWindow(null, "eRecovery Main") != 0)
+            if (CreateNew == false || eRyImport.FindWindow(null, "eRecovery Main") != 0)
             {
                 return false;
             }

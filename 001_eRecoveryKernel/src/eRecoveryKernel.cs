@@ -64,12 +64,6 @@ namespace eRecoveryKernel
 
         #region Constructor
 
-        /// <summary>
-        /// Finds a top-level window by title (Program's single-instance check).
-        /// </summary>
-        [DllImport("user32.dll")]
-        internal static extern int FindWindow(string lpClassName, string lpWindowName);
-
         public eRecoveryKernel()
         {
             InitializeComponent();
