@@ -117,5 +117,24 @@ namespace eRecovery.Tests
             Assert.Equal((1L << 20).ToString(), Values["eRecovery_Info/AlririoBootISOSize"]);
             Assert.Equal("700110541", Values["eRecovery_Info/FactorySize"]);
         }
+
+        [Fact]
+        public void NoHiddenPartitionStoresNoFactoryCount_ApplicationLargerThanACdTakesOneOfItsOwn()
+        {
+            // the hidden partition is gone, folder and machine.ini section
+            Directory.Delete(Path.Combine(szMachine, "Harddisk0/Partition1"), true);
+            string szIni = File.ReadAllText(Path.Combine(szMachine, "machine.ini"));
+            int nStart = szIni.IndexOf("[Harddisk0\\Partition1]");
+            File.WriteAllText(Path.Combine(szMachine, "machine.ini"), szIni.Remove(nStart, szIni.IndexOf("[Harddisk0\\Partition2]") - nStart));
+            // an 800 MB application beside a small one, no drivers
+            Directory.Delete(Path.Combine(szMachine, "Harddisk0/Partition2/ALRIRIO/Preload/AutoRun/DRV"), true);
+            SetSize("Harddisk0/Partition2/ALRIRIO/Preload/AutoRun/APP/Office/Data.cab", 800L << 20);
+
+            Dictionary<string, string> Values = RunInfo();
+            Assert.DoesNotContain(Values.Keys, k => k.StartsWith("FD_Disc/") || k == "eRecovery_Info/FactorySize");
+            Assert.Equal("2", Values["App_Disc/CD_Need"]);
+            Assert.Equal("1", Values["App_Disc/DVD_Need"]);
+            Assert.True(long.Parse(Values["eRecovery_Info/ApplicationSize"]) > 800L << 20);
+        }
     }
 }

@@ -12,6 +12,9 @@ using Microsoft.Win32;
 using Xunit;
 using KernelForm = eRecoveryKernel.eRecoveryKernel;
 
+// Every test switches the process-wide WINHOST_ROOT and the engines share one X display and title.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace eRecovery.Tests
 {
     /// <summary>
@@ -63,10 +66,8 @@ namespace eRecovery.Tests
         {
             string szSample = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../stubs/machine"));
             Process.Start("cp", "-a " + szSample + " " + szMachine).WaitForExit();
-            // eRyInfo.dat goes to the install folder: a folder of this machine, not the link to bin/.
-            string szInstall = szMachine + "/C/Program Files/Alririo/Empowering Technology/eRecovery";
-            if (File.Exists(szInstall) || Directory.Exists(szInstall)) File.Delete(szInstall);
-            Directory.CreateDirectory(szInstall);
+            // counts that runs on the sample machine stored in its install folder are not taken over
+            File.Delete(szMachine + "/C/Program Files/Alririo/Empowering Technology/eRecovery/eRyInfo.dat");
             Environment.SetEnvironmentVariable("WINHOST_ROOT", szMachine);
             using (RegistryKey Key = Registry.LocalMachine.CreateSubKey(ERECOVERY_KEY))
             {

@@ -278,11 +278,15 @@ namespace eRecovery.Tests
             Assert.False(Directory.Exists(szMachine + "/F"), "the hidden partition keeps its letter");
         }
 
-        /// <summary>U8: the software disc is checked with the engine, then AutorunX starts with Autorun.inf's open line.</summary>
+        /// <summary>
+        /// U8: the software disc is checked with the engine, the missing AutorunX extracted from the
+        /// hidden partition, then AutorunX starts with Autorun.inf's open line.
+        /// </summary>
         [Fact]
         public void ReinstallApplicationsStartsAutorunX()
         {
             string szLog = szMachine + "/C/ALRIRIO/Preload/AutoRun/AutorunX/AutorunX.log";
+            Directory.Delete(Path.GetDirectoryName(szLog), true);
             OnRestoreTab(f => f is Dlg_CheckSWCD || f is Dlg_ExtractApp, Restore =>
             {
                 Click(Restore, "imageButton_RestoreApp");

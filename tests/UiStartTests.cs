@@ -106,5 +106,27 @@ namespace eRecovery.Tests
             if (failure != null)
                 throw new Exception("UI start failed", failure);
         }
+
+        /// <summary>U1: a second eRecoveryUI exits at once while the first runs.</summary>
+        [Fact]
+        public void SecondStartExitsWhileTheFirstRuns()
+        {
+            ProcessStartInfo psi = new ProcessStartInfo("mono", "\"" + Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "eRecoveryUI.exe") + "\"") { UseShellExecute = false };
+            using (Process First = Process.Start(psi))
+            {
+                try
+                {
+                    Assert.True(PumpUntil(() => eRyImport.FindWindow(null, "eRecovery Main") != 0, 60), "the first UI started no engine");
+                    using (Process Second = Process.Start(psi))
+                        Assert.True(Second.WaitForExit(20000), "the second UI is still running");
+                    Assert.False(First.HasExited);
+                }
+                finally
+                {
+                    First.Kill();
+                    eRyImport.PostMessage(eRyImport.FindWindow(null, "eRecovery Main"), 16, 0, 0);   // WM_CLOSE
+                }
+            }
+        }
     }
 }

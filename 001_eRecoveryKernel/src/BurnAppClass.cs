@@ -221,9 +221,8 @@ namespace eRecoveryKernel
             else
             {
                 ThisBurnRemainingDiscSize = ThisBurnRemainingDiscSize - nNecessaryDataSize;
-                // This advances the end node to the last node that fits within the budget. If the
-                // first node alone is larger than the budget, the end node ends one below the
-                // start node, and no application node is queued for this disc.
+                // This advances the end node to the last node that fits within the budget. A
+                // first node larger than the budget takes this disc on its own.
                 this.CalculateNodeToBurn(ref AppDataList, ref ThisBurnDiscInfo.nEndNodeNumber, ref SingleDiscBytes, ThisBurnRemainingDiscSize, ThisBurnDiscInfo.nThisBurnDiscNumber);
             }
             ThisBurnDiscInfo.szBurnDiscLabel = "AppDrv" + ThisBurnDiscInfo.nThisBurnDiscNumber;
@@ -329,8 +328,7 @@ namespace eRecoveryKernel
                 lEachCDThreshold = (700110540 - lSizeDecompressedNecessary);//一片光碟可耗損的空間
 
                 // The loop stops when CalculateNodeToBurn reaches the last node. A node larger
-                // than the whole per-disc threshold never fits, so the loop would keep counting
-                // discs without ever ending.
+                // than the whole per-disc threshold takes a disc of its own.
                 while (tempBurnDataList.Count != 0)
                 {
                     if (CalculateNodeToBurn(ref tempBurnDataList, ref nEanchCDEndNode, ref nEachCDRemainingSize, lEachCDThreshold, nCDNeed))
@@ -736,8 +734,9 @@ namespace eRecoveryKernel
         /// <summary>
         /// Adds nodes from EndNodeNumber onward while the running Sum stays within
         /// RemainingDiscSize, and tags each one with the disc number and the running total.
-        /// EndNodeNumber comes back pointing at the last node that fit. The method returns true
-        /// only when that node is the final node in the list.
+        /// The first node is taken even when it alone is larger than RemainingDiscSize, so that it
+        /// gets a disc of its own. EndNodeNumber comes back pointing at the last node taken. The
+        /// method returns true only when that node is the final node in the list.
         /// </summary>
         private bool CalculateNodeToBurn(ref List<BURN_DATA> BurnDataList, ref int EndNodeNumber, ref Int64 Sum, Int64 RemainingDiscSize, int ThisBurnDiscNumber)
         {
@@ -748,9 +747,10 @@ namespace eRecoveryKernel
             StartLog("RemainingDiscSize = " + RemainingDiscSize.ToString());
             StartLog("ThisBurnDiscNumber = " + ThisBurnDiscNumber.ToString());
 
+            int StartNodeNumber = EndNodeNumber;
             while (EndNodeNumber < BurnDataList.Count)
             {
-                if (Sum + BurnDataList[EndNodeNumber].nSize > RemainingDiscSize)
+                if (Sum + BurnDataList[EndNodeNumber].nSize > RemainingDiscSize && EndNodeNumber != StartNodeNumber)
                 {
                     break;
                 }

@@ -113,8 +113,8 @@ namespace eRecoveryKernel
                         string szeRyInstallPath = "";
                         InitInstallPath(ref szeRyInstallPath);
                         // Mounting must come before the CD/DVD counts, which use the letter passed
-                        // in through HiddenDriverLetter. If no letter is free, the letter is left
-                        // empty and the counts still run.
+                        // in through HiddenDriverLetter. If the mount fails, the letter is left
+                        // empty and no factory count runs.
                         MountHiddenPartition(ref szHiddenDriverLetter, szHiddenPath);
                         
 
@@ -187,8 +187,7 @@ namespace eRecoveryKernel
 
                         string szeRyInstallPath = "";
                         InitInstallPath(ref szeRyInstallPath);
-                        // The mount result is not checked; on failure the letter may still be set
-                        // and the counts run anyway.
+                        // On failure the letter is left empty and no factory count runs.
                         MountHiddenPartition(ref szHiddenDriverLetter, szHiddenPath);
 
 
@@ -296,7 +295,8 @@ namespace eRecoveryKernel
         }
         /// <summary>
         /// Picks the first free letter from D: upward and maps the NT device path to it, trying up
-        /// to five times one second apart. Returns false when no letter is free or every try fails.
+        /// to five times one second apart. Returns false, with an empty letter, when no letter is
+        /// free or every try fails.
         /// </summary>
         private static bool MountHiddenPartition(ref string szHiddenDriverLetter, String szHiddenPath)
         {
@@ -353,6 +353,8 @@ namespace eRecoveryKernel
 
                 }
                 while (Check == false && MountCnt < 5);
+                // A letter that did not reach the partition is not handed on.
+                if (Check == false) szHiddenDriverLetter = "";
                 return Check;
 
 

@@ -1,4 +1,6 @@
 using System;
+using System.IO;
+using System.Threading;
 using System.Windows.Forms;
 
 using Framework.Library.Enum;
@@ -9,6 +11,13 @@ namespace eRecoveryUI_V3
     public static class Program
     {
         /// <summary>
+        /// Held in static fields so the mutex, and the lock that stands for it across processes,
+        /// stay owned for the whole run of the window.
+        /// </summary>
+        private static Mutex SingleInstanceMutex;
+        private static FileStream SingleInstanceLock;
+
+        /// <summary>
         /// 應用程式的主要進入點。"/UBK" opens create-user-backup and "/BurnFD" the factory burn
         /// once the engine is found; the main window starts the engine itself.
         /// </summary>
@@ -17,7 +26,33 @@ namespace eRecoveryUI_V3
         {
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
-            Application.Run(CreateMainForm(args));
+            // A second start exits while the first runs, so that one UI alone drives the engine.
+            if (CheckSingleInstance())
+            {
+                Application.Run(CreateMainForm(args));
+            }
+        }
+
+        /// <summary>
+        /// Returns true only for the first process to create the named mutex; later instances get
+        /// false while it exists.
+        /// </summary>
+        private static bool CheckSingleInstance()
+        {
+            bool CreateNew;
+            SingleInstanceMutex = new Mutex(true, eRyConstants.SINGLE_INSTANCE_MUTEX_NAME, out CreateNew);
+            // Mono keeps a named mutex inside its process, so a lock on a file of the same name is
+            // what another process sees.
+            try
+            {
+                SingleInstanceLock = new FileStream(Path.Combine(Path.GetTempPath(), eRyConstants.SINGLE_INSTANCE_MUTEX_NAME), FileMode.OpenOrCreate, FileAccess.ReadWrite, FileShare.ReadWrite);
+                SingleInstanceLock.Lock(0, 1);
+            }
+            catch (IOException)
+            {
+                return false;
+            }
+            return CreateNew;
         }
 
         /// <summary>

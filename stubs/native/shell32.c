@@ -1,7 +1,8 @@
 /*
  * Stands in for shell32.dll (bin/libshell32.so): ShellExecute starts a program. The file and
  * folder are Windows paths, mapped by the LD_PRELOADed libwinpath.so (the child inherits the
- * environment). A .exe that is a .NET assembly runs with mono; anything else is executed.
+ * environment). A .exe that is a .NET assembly runs with mono, a "#!" script with its
+ * interpreter (Windows starts a program whatever its mode bits); anything else is executed.
  * Parameters are split like a Windows command line (blanks, double quotes).
  * Returns a value above 32 on success, else a Windows error code (2 file not found,
  * 3 path not found, 5 access denied, 31 no association).
@@ -31,14 +32,25 @@ static int is_dotnet(const char *file)
   return dir + 4 <= n && (b[dir] | b[dir + 1] | b[dir + 2] | b[dir + 3]);
 }
 
+/* The interpreter named by a "#!" first line, else NULL. */
+static char *interpreter(const char *file, char *line, int n)
+{
+  char *save, *r = NULL;
+  FILE *f = fopen(file, "rb");
+  if (f && fgets(line, n, f) && !strncmp(line, "#!", 2)) r = strtok_r(line + 2, " \t\r\n", &save);
+  if (f) fclose(f);
+  return r;
+}
+
 intptr_t ShellExecute(intptr_t hwnd, const char *verb, const char *file, const char *params,
                       const char *dir, int show)
 {
   (void)hwnd; (void)verb; (void)show;
   if (!file || !*file) return 2;
-  char *argv[66], *p = strdup(params ? params : "");
+  char *argv[66], *p = strdup(params ? params : ""), line[256], *interp = interpreter(file, line, sizeof line);
   int argc = 0;
   if (is_dotnet(file)) argv[argc++] = "mono";
+  else if (interp) argv[argc++] = interp;
   argv[argc++] = (char *)file;
   for (char *s = p, *d; *s && argc < 65;) {          /* split in place */
     while (*s == ' ' || *s == '\t') s++;

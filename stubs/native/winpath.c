@@ -55,7 +55,7 @@
 
 static int g_debug, g_inited;
 
-static int (*r_lstat)(const char *, struct stat *);
+static int (*r_lstat)(const char *, struct stat *), (*r_stat)(const char *, struct stat *);
 static DIR *(*r_opendir)(const char *);
 static int (*r_mkdir)(const char *, mode_t);
 
@@ -66,6 +66,7 @@ static void init(void)
     const char *d = getenv("WINHOST_DEBUG");
     g_debug = d ? atoi(d) : 0;
     r_lstat = dlsym(RTLD_NEXT, "lstat");
+    r_stat = dlsym(RTLD_NEXT, "stat");
     r_opendir = dlsym(RTLD_NEXT, "opendir");
     r_mkdir = dlsym(RTLD_NEXT, "mkdir");
     g_inited = 1;
@@ -425,7 +426,7 @@ int statvfs64(const char *path, struct statvfs64 *b)
 { REAL(statvfs64); MAP("statvfs64", path); return real_(path, b); }
 /* Windows has no x bit: Mono's Process.Start(UseShellExecute=false) checks
  * access(X_OK) before running a (managed) .exe, so treat readable *.exe on
- * Windows paths as executable. */
+ * Windows paths, or links to them, as executable. */
 int access(const char *path, int m)
 {
     REAL(access);
@@ -434,7 +435,7 @@ int access(const char *path, int m)
     size_t l = strlen(path);
     struct stat st;
     if (path != orig && (m & X_OK) && l > 4 && strcasecmp(path + l - 4, ".exe") == 0 &&
-        r_lstat(path, &st) == 0 && S_ISREG(st.st_mode))
+        r_stat(path, &st) == 0 && S_ISREG(st.st_mode))
         m = (m & ~X_OK) | R_OK;
     return real_(path, m);
 }
