@@ -47,10 +47,10 @@ intptr_t ShellExecute(intptr_t hwnd, const char *verb, const char *file, const c
 {
   (void)hwnd; (void)verb; (void)show;
   if (!file || !*file) return 2;
-  char *argv[66], *p = strdup(params ? params : ""), line[256], *interp = interpreter(file, line, sizeof line);
+  char *argv[66], *p = strdup(params ? params : ""), line[256], *interp;
   int argc = 0;
   if (is_dotnet(file)) argv[argc++] = "mono";
-  else if (interp) argv[argc++] = interp;
+  else if ((interp = interpreter(file, line, sizeof line))) argv[argc++] = interp;
   argv[argc++] = (char *)file;
   for (char *s = p, *d; *s && argc < 65;) {          /* split in place */
     while (*s == ' ' || *s == '\t') s++;
