@@ -309,6 +309,25 @@ namespace eRecovery.Tests
             Assert.Equal(File.ReadAllBytes(szImages + "erUBK30.001"), File.ReadAllBytes(szMachine + "/CdRom0/MyBackup1/erData/erUBK_Folder/IMAGES/erUBK30.001"));
         }
 
+        /// <summary>
+        /// U5: an image part larger than a CD, last in the burn order, gets a CD of its own in the
+        /// count the burn selection shows.
+        /// </summary>
+        [Fact]
+        public void BurnDiscCountsAPartLargerThanACdOnACdOfItsOwn()
+        {
+            CreateBackups("Big");
+            using (FileStream Part = File.Create(szImages + "erUBK30.002")) Part.SetLength(800L << 20);
+            string szCount = null;
+            OnBackupTab(f =>
+            {
+                if (f is Wizard_BurnSelection)
+                    szCount = Find(f, "label_CDDVDCount").Text;
+                return f is Wizard_ManageUserBackup && szCount == null && (Rows(f).Length == 0 || Press(f, "button_BurnDisc"));
+            }, Backup => Click(Backup, "imageButton_ManageUBK"));
+            Assert.Equal("You need 2 CD(s) or 1 DVD(s).", szCount);
+        }
+
         /// <summary>U4: the name page takes 1 to 30 characters, not all blank.</summary>
         [Theory]
         [InlineData("", false)]

@@ -313,36 +313,40 @@ namespace eRecoveryKernel {
             if (RegKey == null) {
                 RegKey = MyDoBackupRegistry.CreateSubKey(RegistryRoot.HKLM, BACKUP_MACHINE_REGISTRY);
             }
-            RegKey.SetValue("FunctionID",
-                this.DoBackupInfo.nInFunctionID, RegistryValueKind.DWord);
-            RegKey.SetValue("Type",
-                this.DoBackupInfo.nInType, RegistryValueKind.DWord);
-            // The image folder is created and hidden before its path is handed to the engine. The
-            // erData parent is hidden as well, but only when the image folder had to be created.
-            if (!Directory.Exists(DoBackupInfo.szInImagePath)) {
-                this.StartLog(DoBackupInfo.szInImagePath + " is not exist.");
-                DirectoryInfo di = Directory.CreateDirectory(DoBackupInfo.szInImagePath);
-                // Setting Attributes to Hidden alone replaces all other attribute flags on the
-                // folder.
-                di.Attributes = FileAttributes.Hidden;
-                SetDirectoryToHidden(DestBackupPartition.szDriverLetter + "\\erData");
-            }
-            RegKey.SetValue("ImagePath", 
-                this.DoBackupInfo.szInImagePath, RegistryValueKind.String);
-            RegKey.SetValue("ImageName",
-                this.DoBackupInfo.szInImageName, RegistryValueKind.String);
-            RegKey.SetValue("BackupPointName",
-                this.DoBackupInfo.szInBackupPointName, RegistryValueKind.String);
-            RegKey.SetValue("TargetDisk",
-                this.DoBackupInfo.nInTargetDisk, RegistryValueKind.DWord);
-            RegKey.SetValue("TargetPartition",
-                this.DoBackupInfo.nInTargetPartition + 1, RegistryValueKind.DWord);
-            RegKey.SetValue("SplitSize",
-                this.DoBackupInfo.nInSplitSize, RegistryValueKind.DWord);
+            // The key is closed on every path, also when creating the image folder throws.
+            using (RegKey) {
+                RegKey.SetValue("FunctionID",
+                    this.DoBackupInfo.nInFunctionID, RegistryValueKind.DWord);
+                RegKey.SetValue("Type",
+                    this.DoBackupInfo.nInType, RegistryValueKind.DWord);
+                // The image folder is created and hidden before its path is handed to the engine.
+                // The erData parent is hidden as well, but only when the image folder had to be
+                // created.
+                if (!Directory.Exists(DoBackupInfo.szInImagePath)) {
+                    this.StartLog(DoBackupInfo.szInImagePath + " is not exist.");
+                    DirectoryInfo di = Directory.CreateDirectory(DoBackupInfo.szInImagePath);
+                    // Setting Attributes to Hidden alone replaces all other attribute flags on the
+                    // folder.
+                    di.Attributes = FileAttributes.Hidden;
+                    SetDirectoryToHidden(DestBackupPartition.szDriverLetter + "\\erData");
+                }
+                RegKey.SetValue("ImagePath", 
+                    this.DoBackupInfo.szInImagePath, RegistryValueKind.String);
+                RegKey.SetValue("ImageName",
+                    this.DoBackupInfo.szInImageName, RegistryValueKind.String);
+                RegKey.SetValue("BackupPointName",
+                    this.DoBackupInfo.szInBackupPointName, RegistryValueKind.String);
+                RegKey.SetValue("TargetDisk",
+                    this.DoBackupInfo.nInTargetDisk, RegistryValueKind.DWord);
+                RegKey.SetValue("TargetPartition",
+                    this.DoBackupInfo.nInTargetPartition + 1, RegistryValueKind.DWord);
+                RegKey.SetValue("SplitSize",
+                    this.DoBackupInfo.nInSplitSize, RegistryValueKind.DWord);
 
-            //Cltear registry
-            DoBackupClear(RegKey);
-            RegKey.Close();
+                //Cltear registry
+                DoBackupClear(RegKey);
+                RegKey.Close();
+            }
             return true;
         }
 
@@ -1094,9 +1098,9 @@ namespace eRecoveryKernel {
                         MyBaseFunctionClass.GetFileSize(SourcePartitionDr + "\\pagefile.sys") -
                         MyBaseFunctionClass.GetFileSize(SourcePartitionDr + "\\hiberfil.sys") -
                         nSPSVolumeInfoSize -
-                        MyBaseFunctionClass.GetFileSize(SourcePartitionDr + "\\$Recycle.Bin") -
-                        MyBaseFunctionClass.GetFileSize(SourcePartitionDr + "\\RECYCLER") -
-                        MyBaseFunctionClass.GetFileSize(SourcePartitionDr + "\\Recycled");
+                        MyBaseFunctionClass.GetFolderSize(SourcePartitionDr + "\\$Recycle.Bin") -
+                        MyBaseFunctionClass.GetFolderSize(SourcePartitionDr + "\\RECYCLER") -
+                        MyBaseFunctionClass.GetFolderSize(SourcePartitionDr + "\\Recycled");
             nDPBackupActuralSize = eRyPluginObject.GetUBKDataSize(DestPartitionDrImagePath, "erUBK30");
 
             long nActualChangeSize = nSPBackupChangeSize - nDPBackupActuralSize;

@@ -1201,14 +1201,16 @@ namespace eRecoveryKernel
 
             Boolean bToolDiscNumberAddYet = false;
             Boolean bImageDiscNumberAddYet = false;
-            
+            int StartNodeNumber = EndNodeNumber;
 
             // Greedy packing from EndNodeNumber: nodes are added while the running Sum still fits
-            // RemainingDiscSize. On a full list EndNodeNumber is left on the last node taken,
-            // never one past it, so it stays a valid index.
+            // RemainingDiscSize. A file at least as large as the whole disc is taken only as the
+            // first node of a disc, so it gets a disc of its own. On a full list EndNodeNumber is
+            // left on the last node taken, never one past it, so it stays a valid index.
             while (EndNodeNumber < BurnDataList.Count)
             {
-                if (Sum + BurnDataList[EndNodeNumber].nSize <= RemainingDiscSize)
+                if (Sum + BurnDataList[EndNodeNumber].nSize <= RemainingDiscSize ||
+                    (EndNodeNumber == StartNodeNumber && BurnDataList[EndNodeNumber].bIsFile && BurnDataList[EndNodeNumber].nSize >= DiscSize))
                 {
                     // The first node of each kind on a disc bumps that kind's disc counter once.
                     // Every node then records which tool or image disc it lands on, and the RCD
@@ -1281,12 +1283,13 @@ namespace eRecoveryKernel
                         }
                         else
                         {
-                            // A file at least as large as the whole disc can never be placed, so
-                            // it is logged and planning gives up.
+                            // A file at least as large as the whole disc is logged and ends this
+                            // disc too; the next disc takes it on its own.
                             LogError("Single file size > disc size," + BurnDataList[EndNodeNumber].szSourcePath,
                                 BurnDataList[EndNodeNumber].nSize.ToString());
 
-                            return false;
+                            EndNodeNumber--;
+                            break;
                         }
                     }
                 }

@@ -431,16 +431,18 @@ namespace eRecoveryKernel
 
             string szBrand = "";
             Object Value;
-            RegistryKey regKey = Registry.LocalMachine.OpenSubKey("Software\\alririo\\Empowering Technology 3.0\\Framework", false);
-            if (regKey != null)
+            using (RegistryKey regKey = Registry.LocalMachine.OpenSubKey("Software\\alririo\\Empowering Technology 3.0\\Framework", false))
             {
-                Value = regKey.GetValue("Brand");
-                if (Value != null)
+                if (regKey != null)
                 {
-                    szBrand = Value.ToString();
-                    if (szBrand.Length > 0 && String.Compare(szBrand, "ALRIRIO", StringComparison.OrdinalIgnoreCase) == 0)
+                    Value = regKey.GetValue("Brand");
+                    if (Value != null)
                     {
-                        return PLATFORM_BRAND.ALRIRIO;
+                        szBrand = Value.ToString();
+                        if (szBrand.Length > 0 && String.Compare(szBrand, "ALRIRIO", StringComparison.OrdinalIgnoreCase) == 0)
+                        {
+                            return PLATFORM_BRAND.ALRIRIO;
+                        }
                     }
                 }
             }

@@ -149,13 +149,14 @@ namespace eRecoveryKernel
             // 儲存關於還原的資訊
             if (D2DRestoreType == D2D_RESTORE_TYPE_ENUM.FACTORY_DEFAULT)
             {
-                // A failed write is only logged and D2DRestore still returns true, so callers
-                // cannot tell from the result whether Restore.dat exists. The eight values after
-                // the source name fill the Action, DiscType, TotalDisc, DiscKind, ToolDisc,
-                // ImageDisc and PatchDisc keys in that order.
+                // A failed write is logged and D2DRestore returns false, so the caller does not
+                // restart without Restore.dat. The eight values after the source name fill the
+                // Action, DiscType, TotalDisc, DiscKind, ToolDisc, ImageDisc and PatchDisc keys in
+                // that order.
                 if (!SetRestoreDat("FD_Info", "Yes", "1", "1024", "1024", "1024", "1024", "1024", "1024"))
                 {
                     StartLog("SetRestoreDat fail.");
+                    return false;
                 }
             }
             else if (D2DRestoreType == D2D_RESTORE_TYPE_ENUM.USER_BACKUP)
@@ -163,6 +164,7 @@ namespace eRecoveryKernel
                 if (!SetRestoreDat("UBK_Info", "Yes", "1", "1024", "1024", "1024", "1024", "1024", "1024"))
                 {
                     StartLog("SetRestoreDat fail.");
+                    return false;
                 }
             }
             // UNKNOWN or any other restore type writes no Restore.dat at all, yet still reports

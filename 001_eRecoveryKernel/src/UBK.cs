@@ -24,15 +24,12 @@ namespace eRecoveryKernel
             nOutReturnCode = 0;
         }
 
-        /// <summary>
-        /// This constructor leaves OutBackupPointInfo null, so Clear() on such an instance throws;
-        /// use the default constructor when Clear will be called.
-        /// </summary>
         public PARTITION_BACKUP_INFO(int InFunctionID, string InImagePath, string InImageName)
         {
             nInFunctionID = InFunctionID;
             szInImagePath = InImagePath;
             szInImageName = InImageName;
+            OutBackupPointInfo = new List<BACKUP_POINT_INFO>();
         }
 
         public void Clear()
