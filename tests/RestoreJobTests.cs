@@ -279,6 +279,22 @@ namespace eRecovery.Tests
         }
 
         /// <summary>
+        /// U6-U8 wait in Dlg_WaitKernelReady until the engine is ready; it ends then, also when its
+        /// first poll comes before it is shown.
+        /// </summary>
+        [Fact]
+        public void WaitForTheEngineEndsWhenItIsReady()
+        {
+            OnRestoreTab(f => f is Dlg_WaitKernelReady, Restore =>
+            {
+                Dlg_WaitKernelReady Wait = new Dlg_WaitKernelReady(eRyImport.FindWindow(null, "eRecovery Main"));
+                Thread.Sleep(1000);
+                Wait.ShowDialog(Restore);
+                Assert.True(Wait.IsDisposed);
+            });
+        }
+
+        /// <summary>
         /// U8: the software disc is checked with the engine, the missing AutorunX extracted from the
         /// hidden partition, then AutorunX starts with Autorun.inf's open line.
         /// </summary>

@@ -379,18 +379,19 @@ namespace eRecoveryUI_V3
             Microsoft.Win32.RegistryKey RyKey;
             object ValueObj;
 
-            RyKey = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(@"SOFTWARE\alririo\Empowering Technology 3.0\eRecovery", false);
-
-            if (RyKey != null)
+            using (RyKey = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(@"SOFTWARE\alririo\Empowering Technology 3.0\eRecovery", false))
             {
-                if (null != (ValueObj = RyKey.GetValue("uiTest")))
+                if (RyKey != null)
                 {
-                    RegValue = ValueObj.ToString();
-                    if (Convert.ToInt32(RegValue) == 1)
+                    if (null != (ValueObj = RyKey.GetValue("uiTest")))
                     {
-                        return true;
-                    }
+                        RegValue = ValueObj.ToString();
+                        if (Convert.ToInt32(RegValue) == 1)
+                        {
+                            return true;
+                        }
 
+                    }
                 }
             }
 

@@ -105,6 +105,7 @@ namespace eRecoveryUI_V3
       {
         DialogResult = DialogResult.No;
       }
+      Dlg.Dispose();
     }
     private string ErrorCodeToString(int ErrorCode)
     {

@@ -17,7 +17,7 @@ namespace eRecoveryUI_V3
 
         int eRyMainHwnd;
         bool bClose;
-        System.Timers.Timer WaitKernelTimer;
+        System.Windows.Forms.Timer WaitKernelTimer;
 
         public Dlg_WaitKernelReady()
         {
@@ -28,9 +28,10 @@ namespace eRecoveryUI_V3
         {
             InitializeComponent();
             eRyMainHwnd = Hwnd;
-            // Polls every 200 ms until the main window reports the kernel ready.
-            WaitKernelTimer = new System.Timers.Timer();
-            WaitKernelTimer.Elapsed += new System.Timers.ElapsedEventHandler(WaitKernelTimer_Elapsed);
+            // Polls every 200 ms until the main window reports the kernel ready. The ticks run on
+            // this thread, so the dialog's handle is created and read where its messages arrive.
+            WaitKernelTimer = new System.Windows.Forms.Timer();
+            WaitKernelTimer.Tick += new EventHandler(WaitKernelTimer_Elapsed);
             WaitKernelTimer.Interval = 200;
             WaitKernelTimer.Enabled = true;
         }
@@ -70,6 +71,7 @@ namespace eRecoveryUI_V3
             if (KernelStaus == KERNEL_SUCCESS)
             {
                 bClose = true;
+                WaitKernelTimer.Dispose();
                 // Disposed rather than closed, because FormClosing always cancels a close.
                 base.Dispose();
             }
@@ -82,7 +84,7 @@ namespace eRecoveryUI_V3
             base.OnClosing(e);
         }
 
-        private void WaitKernelTimer_Elapsed(object source, System.Timers.ElapsedEventArgs e)
+        private void WaitKernelTimer_Elapsed(object source, EventArgs e)
         {
             // Stopped while posting so no tick runs alongside it; re-enabling restarts the 200 ms
             // interval.

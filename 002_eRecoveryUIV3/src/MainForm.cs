@@ -130,14 +130,16 @@ namespace eRecoveryUI_V3
             Microsoft.Win32.RegistryKey RyKey;
             object ValueObj;
 
-            RyKey = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(@"SOFTWARE\alririo\Empowering Technology 3.0\eRecovery", false);
-            if (RyKey != null)
+            using (RyKey = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(@"SOFTWARE\alririo\Empowering Technology 3.0\eRecovery", false))
             {
-                if (null != (ValueObj = RyKey.GetValue("eRyMainPath")))
+                if (RyKey != null)
                 {
-                    r = ValueObj.ToString();
-                    return r;
-                }               
+                    if (null != (ValueObj = RyKey.GetValue("eRyMainPath")))
+                    {
+                        r = ValueObj.ToString();
+                        return r;
+                    }               
+                }
             }
 
             r = this.GetInstallPath();
@@ -151,13 +153,14 @@ namespace eRecoveryUI_V3
             Microsoft.Win32.RegistryKey RyKey;
             object ValueObj;
 
-            RyKey = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(@"SOFTWARE\alririo\Empowering Technology 3.0\eRecovery", false);
-
-            if (RyKey != null)
+            using (RyKey = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(@"SOFTWARE\alririo\Empowering Technology 3.0\eRecovery", false))
             {
-                if (null != (ValueObj = RyKey.GetValue("InstallPath")))
+                if (RyKey != null)
                 {
-                    r = ValueObj.ToString();
+                    if (null != (ValueObj = RyKey.GetValue("InstallPath")))
+                    {
+                        r = ValueObj.ToString();
+                    }
                 }
             }
 
@@ -279,10 +282,14 @@ namespace eRecoveryUI_V3
                             startInfo.FileName = szHelpFileName;
 
                             HelpProcess = Process.Start(startInfo);
-                            // The Exited handler clears HelpProcess so the next click starts a new
-                            // viewer. It runs on another thread, hence the lock.
-                            HelpProcess.Exited += new EventHandler(helpFileProcess_Exited);
-                            HelpProcess.EnableRaisingEvents = true;
+                            // No process comes back when the file went to a viewer already open.
+                            if (HelpProcess != null)
+                            {
+                                // The Exited handler clears HelpProcess so the next click starts a
+                                // new viewer. It runs on another thread, hence the lock.
+                                HelpProcess.Exited += new EventHandler(helpFileProcess_Exited);
+                                HelpProcess.EnableRaisingEvents = true;
+                            }
                         }
                     }
                 }

@@ -144,17 +144,19 @@ namespace eRecoveryUI_V3
             // Get eRecovery MainForm Path
             string eRyMainPath = "";
             RegistryKey eRyRegKey;
-            eRyRegKey = Registry.LocalMachine.OpenSubKey("SOFTWARE\\alririo\\Empowering Technology 3.0\\eRecovery", false);
-            if(eRyRegKey != null)
+            using (eRyRegKey = Registry.LocalMachine.OpenSubKey("SOFTWARE\\alririo\\Empowering Technology 3.0\\eRecovery", false))
             {
-                // Get eRyMainPath value from registry:
-                object obj = eRyRegKey.GetValue("eRyMainPath");
-                // Only a missing value falls back to InstallPath; an empty string stored here is
-                // returned as is.
-                if (obj != null)
+                if(eRyRegKey != null)
                 {
-                    eRyMainPath = obj.ToString();
-                    return eRyMainPath;
+                    // Get eRyMainPath value from registry:
+                    object obj = eRyRegKey.GetValue("eRyMainPath");
+                    // Only a missing value falls back to InstallPath; an empty string stored here
+                    // is returned as is.
+                    if (obj != null)
+                    {
+                        eRyMainPath = obj.ToString();
+                        return eRyMainPath;
+                    }
                 }
             }
 
@@ -169,14 +171,16 @@ namespace eRecoveryUI_V3
             // find installpath from registry
             string eRyInstallPath = "";
             RegistryKey eRyRegKey;
-            eRyRegKey = Registry.LocalMachine.OpenSubKey("SOFTWARE\\alririo\\Empowering Technology 3.0\\eRecovery", false);
-            if (eRyRegKey != null)
+            using (eRyRegKey = Registry.LocalMachine.OpenSubKey("SOFTWARE\\alririo\\Empowering Technology 3.0\\eRecovery", false))
             {
-                // Get InstallPath value from registry:
-                object obj = eRyRegKey.GetValue("InstallPath");
-                if (obj != null)
+                if (eRyRegKey != null)
                 {
-                    eRyInstallPath = obj.ToString();                    
+                    // Get InstallPath value from registry:
+                    object obj = eRyRegKey.GetValue("InstallPath");
+                    if (obj != null)
+                    {
+                        eRyInstallPath = obj.ToString();                    
+                    }
                 }
             }
 
@@ -310,10 +314,14 @@ namespace eRecoveryUI_V3
                             p.WorkingDirectory = eRInstallPath;
                             p.FileName = eRychm;
                             HelpProcess = Process.Start(p);
-                            HelpProcess.Exited += new EventHandler(helpFileProcess_Exited);
-                            // Exited is raised only with EnableRaisingEvents set; the handler
-                            // clears HelpProcess so the next click starts a new viewer.
-                            HelpProcess.EnableRaisingEvents = true;
+                            // No process comes back when the file went to a viewer already open.
+                            if (HelpProcess != null)
+                            {
+                                HelpProcess.Exited += new EventHandler(helpFileProcess_Exited);
+                                // Exited is raised only with EnableRaisingEvents set; the handler
+                                // clears HelpProcess so the next click starts a new viewer.
+                                HelpProcess.EnableRaisingEvents = true;
+                            }
                         }
                     }
                 }

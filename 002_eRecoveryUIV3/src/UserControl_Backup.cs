@@ -391,17 +391,19 @@ namespace eRecoveryUI_V3
     /// </summary>
     public bool GetBurnWaningStatus()
     {
-      RegistryKey key = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\alririo\Empowering Technology 3.0\eRecovery", false);
-      if (key != null)
+      using (RegistryKey key = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\alririo\Empowering Technology 3.0\eRecovery", false))
       {
-        object regvalue = key.GetValue("BurnWarning");
-        if (regvalue != null)
+        if (key != null)
         {
-          int nValue = Convert.ToInt32(regvalue);
-
-          if (nValue == 0)
+          object regvalue = key.GetValue("BurnWarning");
+          if (regvalue != null)
           {
-            return false;
+            int nValue = Convert.ToInt32(regvalue);
+
+            if (nValue == 0)
+            {
+              return false;
+            }
           }
         }
       }
@@ -1036,19 +1038,21 @@ namespace eRecoveryUI_V3
     /// </summary>
     private void SetAuToPlayEnable(Boolean Enable)
     {
-      RegistryKey key = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(@"Software\Microsoft\Windows\CurrentVersion\Explorer\AutoplayHandlers", true);
-      if (Enable)
+      using (RegistryKey key = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(@"Software\Microsoft\Windows\CurrentVersion\Explorer\AutoplayHandlers", true))
       {
-        if (key != null)
+        if (Enable)
         {
-          key.DeleteValue("DisableAutoplay", false);
+          if (key != null)
+          {
+            key.DeleteValue("DisableAutoplay", false);
+          }
         }
-      }
-      else
-      {
-        if (key != null)
+        else
         {
-          key.SetValue("DisableAutoplay", 0x0001, RegistryValueKind.DWord);
+          if (key != null)
+          {
+            key.SetValue("DisableAutoplay", 0x0001, RegistryValueKind.DWord);
+          }
         }
       }
     }

@@ -74,8 +74,8 @@ namespace eRecoveryUI_V3
         {
             set
             {
-                imageButton_RestoreApp.Enabled = true;
-                imageButton_Password.Enabled = true;
+                imageButton_RestoreApp.Enabled = value;
+                imageButton_Password.Enabled = value;
             }
         }
         public DISK_STATUS_ENUM BitLockerValue          // 获悉是否BitLocker硬盘
@@ -169,14 +169,18 @@ namespace eRecoveryUI_V3
 
             // The confirmation and the partition dialog must both return OK before the restore
             // request is sent.
-            Dlg_ConfirmRestore dlgC = new Dlg_ConfirmRestore();
-            dlgC.ShowDialog(this);
-            if (dlgC.DialogResult != DialogResult.OK)
-                return;
-            Dlg_RestorePartitionInfo dlg = new Dlg_RestorePartitionInfo(eRyMainHwnd);
-            dlg.ShowDialog(this);
-            if (dlg.DialogResult != DialogResult.OK)
-                return;
+            using (Dlg_ConfirmRestore dlgC = new Dlg_ConfirmRestore())
+            {
+                dlgC.ShowDialog(this);
+                if (dlgC.DialogResult != DialogResult.OK)
+                    return;
+            }
+            using (Dlg_RestorePartitionInfo dlg = new Dlg_RestorePartitionInfo(eRyMainHwnd))
+            {
+                dlg.ShowDialog(this);
+                if (dlg.DialogResult != DialogResult.OK)
+                    return;
+            }
 
             // PostMessage queues the request and returns at once, so the restore runs in the main
             // window's handler, not in this method.

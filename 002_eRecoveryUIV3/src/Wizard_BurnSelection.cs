@@ -40,6 +40,8 @@ namespace eRecoveryUI_V3
             // The 500 px layout width wraps longer text, so the measured width stays near or below
             // 500.
             SizeF Size = g.MeasureString(t, this.Font, 500, stringFormat);
+            stringFormat.Dispose();
+            g.Dispose();
 
             return Size;
         }
@@ -354,6 +356,7 @@ namespace eRecoveryUI_V3
             {
                 DialogResult = DialogResult.Cancel;
             }
+            dlg.Dispose();
         }
 
         private void button_Previous_Click(object sender, EventArgs e)

@@ -350,10 +350,10 @@ namespace eRecoveryUI_V3
             BaseFunction baseFunc = new BaseFunction();
             //source comes from itself
             strInfo = baseFunc.ConvertMsgToString(LParam);
+            All_HDD_Drive.Clear();
+            ALL_Drive.Clear();
             if (strInfo != "")
             {
-                All_HDD_Drive.Clear();
-                ALL_Drive.Clear();
                 while (strInfo != "")
                 {
                     ERY_HDD_INFO Info = new ERY_HDD_INFO();

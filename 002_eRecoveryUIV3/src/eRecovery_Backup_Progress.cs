@@ -408,6 +408,7 @@ namespace eRecoveryUI_V3
             {
                 DLG_Backup_Success dlgBackupSuccess = new DLG_Backup_Success(BackupPointName);
                 dlgBackupSuccess.ShowDialog(this);
+                dlgBackupSuccess.Dispose();
                 this.DialogResult = DialogResult.OK;
             }
             else
@@ -448,13 +449,14 @@ namespace eRecoveryUI_V3
 
          protected SizeF measureString(string t)
          {
-             Graphics g = this.CreateGraphics();
-             StringFormat sf = new StringFormat();
+             using (Graphics g = this.CreateGraphics())
+             using (StringFormat sf = new StringFormat())
+             {
+                 sf.FormatFlags = StringFormatFlags.MeasureTrailingSpaces;
 
-             sf.FormatFlags = StringFormatFlags.MeasureTrailingSpaces;
-
-             // Text wraps at 500 pixels, and trailing spaces count toward the width.
-             return g.MeasureString(t, this.Font, 500, sf);
+                 // Text wraps at 500 pixels, and trailing spaces count toward the width.
+                 return g.MeasureString(t, this.Font, 500, sf);
+             }
          }
     }
 
@@ -490,6 +492,7 @@ namespace eRecoveryUI_V3
         void InitialUIStyle()
         {
             ApplyUIStyle();
+            labShowErrorCode.Text = "Error code: " + nErrorCode.ToString();
         }
 
          private void ApplyUIStyle()

@@ -82,8 +82,16 @@ namespace eRecoveryMenuPlugin
 
                             if (len != 0)
                             {
-                                // A non-numeric value throws here and ends the whole scan.
-                                Int64 date = Conversions.ToLong(sb.ToString());
+                                // A non-numeric value leaves this drive out of the scan.
+                                Int64 date;
+                                try
+                                {
+                                    date = Conversions.ToLong(sb.ToString());
+                                }
+                                catch (InvalidCastException)
+                                {
+                                    continue;
+                                }
                                 if (date > lastDate)
                                 {
                                     lastDate = date;
@@ -180,15 +188,16 @@ namespace eRecoveryMenuPlugin
 
             try {
                 // A BaseFolder value in the registry overrides the default folder. If the value is
-                // absent, ToString throws and the click does nothing.
-                RegistryKey hklm = Registry.LocalMachine.
-                OpenSubKey(@"SOFTWARE\Alririo\Empowering Technology 3.0\Framework");
-
-                if (null != hklm)
+                // absent, the default folder is kept.
+                using (RegistryKey hklm = Registry.LocalMachine.
+                OpenSubKey(@"SOFTWARE\Alririo\Empowering Technology 3.0\Framework"))
                 {
-                    if (hklm.GetValue("BaseFolder").ToString() != "")
+                    if (null != hklm)
                     {
-                        folderPath = hklm.GetValue("BaseFolder").ToString() + @"\eRecovery";
+                        if (Convert.ToString(hklm.GetValue("BaseFolder")) != "")
+                        {
+                            folderPath = hklm.GetValue("BaseFolder").ToString() + @"\eRecovery";
+                        }
                     }
                 }
             }

@@ -71,11 +71,13 @@ namespace WMIAlririoCheck
 
 		static void CheckMachineType()
 		{
+			RegistryKey ETFRoot = null;
+			ManagementObjectSearcher searcher = null;
 			try
 			{
 				// Write access is needed; if the key is missing it is created so values can be
 				// stored.
-				RegistryKey ETFRoot = Registry.LocalMachine.OpenSubKey(ETFReg, true);
+				ETFRoot = Registry.LocalMachine.OpenSubKey(ETFReg, true);
 				if (ETFRoot == null)
 				{
 					ETFRoot = Registry.LocalMachine.CreateSubKey(ETFReg);
@@ -89,7 +91,7 @@ namespace WMIAlririoCheck
 					string manuf = "";
 
 					WqlObjectQuery wmiQuery = new WqlObjectQuery("Select * from "+wmiCSQuery);
-					ManagementObjectSearcher searcher = new ManagementObjectSearcher(wmiQuery);
+					searcher = new ManagementObjectSearcher(wmiQuery);
 					if (searcher != null)
 					{
 						foreach (ManagementObject sys in searcher.Get())
@@ -167,14 +169,18 @@ namespace WMIAlririoCheck
 					{
 						ETFRoot.SetValue("Alririo",0);
 					}
-
-					ETFRoot.Close();
-					if (searcher != null)
-						searcher.Dispose();
 				}
 			}
 			catch
 			{
+			}
+			finally
+			{
+				// Closed also when a query fails part-way.
+				if (ETFRoot != null)
+					ETFRoot.Close();
+				if (searcher != null)
+					searcher.Dispose();
 			}
 		}
 
