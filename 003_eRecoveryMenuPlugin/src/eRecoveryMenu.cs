@@ -149,10 +149,8 @@ namespace eRecoveryMenuPlugin
                     {
                         Int64 date = Conversions.ToLong(sb.ToString());
                         DateTime dt = new DateTime(1970, 1, 1);
-                        DateTime dtCurrent = DateTime.Now;
-                        // Current time as Unix seconds: ticks are 100 ns, so dividing by
-                        // 10,000,000 gives seconds.
-                        Int64 currentDate = (DateTime.UtcNow.Ticks - dt.Ticks) / 10000000;
+                        // Current time as Unix seconds.
+                        Int64 currentDate = (DateTime.UtcNow.Ticks - dt.Ticks) / TimeSpan.TicksPerSecond;
 
                         // Zero, negative or future timestamps keep the "No Backup" text.
                         if (date > 0 && currentDate > 0 && currentDate > date)
