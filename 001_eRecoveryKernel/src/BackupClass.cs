@@ -409,7 +409,7 @@ namespace eRecoveryKernel {
             if (RegObject != null) {
                 DoBackupInfo.nOutCallBackRemainTime = Convert.ToInt32(RegObject);
                 StartLog("DoBackupInfo.nOutCallBackRemainTime = " + DoBackupInfo.nOutCallBackRemainTime.ToString());
-                eRyImport.PostMessage(eRyUIHwnd, 1525, 60111,
+                eRyImport.PostMessage(eRyUIHwnd, eRyMsg.BACKUP_MSG, eRyMsg.WP_BACKUP_REMAINTIME,
                 DoBackupInfo.nOutCallBackRemainTime);
             }
             //Elapsed time
@@ -417,7 +417,7 @@ namespace eRecoveryKernel {
             if (RegObject != null) {
                 DoBackupInfo.nOutCallBackElapsedTime = Convert.ToInt32(RegObject);
                 StartLog("DoBackupInfo.nOutCallBackElapsedTime = " + DoBackupInfo.nOutCallBackElapsedTime.ToString());
-                eRyImport.PostMessage(eRyUIHwnd, 1525, 60112,
+                eRyImport.PostMessage(eRyUIHwnd, eRyMsg.BACKUP_MSG, eRyMsg.WP_BAKCUP_ELAPSETIME,
                 DoBackupInfo.nOutCallBackElapsedTime);
             }
             //Progress
@@ -425,7 +425,7 @@ namespace eRecoveryKernel {
             if (RegObject != null) {
                 DoBackupInfo.nOutCallBackProgress = Convert.ToInt32(RegObject);
                 StartLog("DoBackupInfo.nOutCallBackProgress = " + DoBackupInfo.nOutCallBackProgress.ToString());
-                eRyImport.PostMessage(eRyUIHwnd, 1525, 60113,
+                eRyImport.PostMessage(eRyUIHwnd, eRyMsg.BACKUP_MSG, eRyMsg.WP_BACKUP_PROGRESS,
                 DoBackupInfo.nOutCallBackProgress);
             }
             //Return code
@@ -442,7 +442,7 @@ namespace eRecoveryKernel {
             // failure together with that code.
             if (DoBackupInfo.nOutReturnCode == 0) {
                 StartLog("DoBackupInfo.nOutReturnCode = 0. Do backup finish.");
-                eRyImport.PostMessage(eRyUIHwnd, 1525, 60105, 0);
+                eRyImport.PostMessage(eRyUIHwnd, eRyMsg.BACKUP_MSG, eRyMsg.WP_BACKUP_FINISH, 0);
                 // The handler is detached on every path that stops polling. The timer is shared by
                 // backup, rename, delete and info, so a handler left attached would also run on
                 // the next operation's ticks.
@@ -457,7 +457,7 @@ namespace eRecoveryKernel {
             } else {
                 //Inform UI Do backup fail
                 StartLog("Backup fail. DoBackupInfo.nOutReturnCode = " + DoBackupInfo.nOutReturnCode.ToString());
-                eRyImport.PostMessage(eRyUIHwnd, 1525, 60106,
+                eRyImport.PostMessage(eRyUIHwnd, eRyMsg.BACKUP_MSG, eRyMsg.WP_BACKUP_FAIL,
                     DoBackupInfo.nOutReturnCode);
                 PollingTimer.Elapsed -= new ElapsedEventHandler(DoBackupOnPollingEvent);
                 DoBackupInfo.Clear();
@@ -572,10 +572,10 @@ namespace eRecoveryKernel {
                 StartLog("RenameBackupInfo.nOutReturnCode = " + RenameBackupInfo.nOutReturnCode.ToString());
                 if (RenameBackupInfo.nOutReturnCode == 0) {
                     StartLog("RenameBackupInfo.nOutReturnCode == 0");
-                    eRyImport.PostMessage(eRyUIHwnd, 1525, 60115, 0);
+                    eRyImport.PostMessage(eRyUIHwnd, eRyMsg.BACKUP_MSG, eRyMsg.WP_RENAME_STATUS, eRyMsg.LP_RENAME_FINISH);
                 } else if (RenameBackupInfo.nOutReturnCode == 1) {
                     StartLog("RenameBackupInfo.nOutReturnCode == 1");
-                    eRyImport.PostMessage(eRyUIHwnd, 1525, 60115, 1);
+                    eRyImport.PostMessage(eRyUIHwnd, eRyMsg.BACKUP_MSG, eRyMsg.WP_RENAME_STATUS, eRyMsg.LP_RENAME_PROCESSING);
                 }
             }
             RegKey.Close();
@@ -697,15 +697,15 @@ namespace eRecoveryKernel {
                 this.DeleteBackupInfo.nOutReturnCode = Convert.ToInt32(RegObject);
                 if (this.DeleteBackupInfo.nOutReturnCode == 0) {
                     StartLog("this.DeleteBackupInfo.nOutReturnCode == 0");
-                    eRyImport.PostMessage(eRyUIHwnd, 1525, 60118, 1);
+                    eRyImport.PostMessage(eRyUIHwnd, eRyMsg.BACKUP_MSG, eRyMsg.WP_DELETE_STATUS, eRyMsg.LP_DELETE_FINISH);
                 } else {
                     StartLog("this.DeleteBackupInfo.nOutReturnCode != 0");
                     if(this.DeleteBackupInfo.nOutReturnCode == 1024){
                         StartLog("DeleteBackupInfo.nOutReturnCode == eRyConstants.BACKUP_MACHINE_RETURNCODE_INITIAL");
-                        eRyImport.PostMessage(eRyUIHwnd, 1525, 60118, 0);
+                        eRyImport.PostMessage(eRyUIHwnd, eRyMsg.BACKUP_MSG, eRyMsg.WP_DELETE_STATUS, eRyMsg.LP_DELETE_PROCESSING);
                     } else {
                         StartLog("DeleteBackupInfo.nOutReturnCode != eRyConstants.BACKUP_MACHINE_RETURNCODE_INITIAL");
-                        eRyImport.PostMessage(eRyUIHwnd, 1525, 60117, 0);
+                        eRyImport.PostMessage(eRyUIHwnd, eRyMsg.BACKUP_MSG, eRyMsg.WP_BACKUP_DELETE_FAIL, 0);
                     }
                 }
             }
@@ -755,13 +755,13 @@ namespace eRecoveryKernel {
                 } else {
                     StartLog("User bakcup is not exist. " + this.DestBackupPartition.szDriverLetter + "\\erData\\erUBK_Folder\\IMAGES");
                     MyBaseFunctionClass.SendMessageString(eRyUIHwnd,
-                        60601,
+                        eRyMsg.WP_BACKUPPOINT_INFO,
                         "");
                 }
                 return true;
             } else {
                 MyBaseFunctionClass.SendMessageString(eRyUIHwnd,
-                        60601,
+                        eRyMsg.WP_BACKUPPOINT_INFO,
                         "");
                 return false;
             }
@@ -941,7 +941,7 @@ namespace eRecoveryKernel {
 				}
 
 				BaseFunctionClass eRyBaseFunction = new BaseFunctionClass();
-				eRyBaseFunction.SendMessageString(eRyUIHwnd, 60601,
+				eRyBaseFunction.SendMessageString(eRyUIHwnd, eRyMsg.WP_BACKUPPOINT_INFO,
                     BackupPointInfoToMessageString(this.PartitionBackupIfo.OutBackupPointInfo));
 
 			}else if(this.PartitionBackupIfo.nOutReturnCode == 1024){
