@@ -136,7 +136,7 @@ namespace eRecoveryKernel
                 System.IO.FileInfo[] fileInfos = objDirectoryInfo.GetFiles();
                 foreach (System.IO.FileInfo tmp in fileInfos)
                 {
-                    nFolderSize += Convert.ToInt64(tmp.Length);
+                    nFolderSize += tmp.Length;
                 }
 
                 //處理入檔目錄下所有的子目錄

@@ -583,7 +583,7 @@ namespace eRecoveryKernel
                 if (File.Exists(szFolder + @"\Autorun.inf"))
                 {
                   FileInfo objAutorun = new FileInfo(szFolder + @"\Autorun.inf");
-                  lTotalSize += Convert.ToInt64(objAutorun.Length);
+                  lTotalSize += objAutorun.Length;
 
                   sztempDestinationPath = ParseSourceFileToDestination(szFolder + @"\Autorun.inf", szFolder, "Autorun.inf");
 
@@ -706,7 +706,7 @@ namespace eRecoveryKernel
                 finally
                 {
                     if (writer != null)
-                        ((IDisposable)writer).Dispose();
+                        writer.Dispose();
                 }
             }
 

@@ -466,7 +466,7 @@ namespace eRecoveryKernel
         private void SetPreviousDiscKindNumber(Int32 StartNodeNumber, Int32 EndNodeNumber)
         {
             //檢查現在的 disc 包含什麼資料
-            if (((int)ThisBurnDiscInfo.nDiscKind & (int)DISC_KIND_ENUM.TOOL_DISC) == (int)DISC_KIND_ENUM.TOOL_DISC)
+            if ((ThisBurnDiscInfo.nDiscKind & DISC_KIND_ENUM.TOOL_DISC) == DISC_KIND_ENUM.TOOL_DISC)
             {
                 // Each flag set in the nDiscKind bitmask lowers its own counter, so a disc holding
                 // both tool and image data lowers both. Counters never go below zero.
@@ -474,13 +474,13 @@ namespace eRecoveryKernel
                     ThisBurnDiscInfo.nToolDiscNumber--;
             }
 
-            if (((int)ThisBurnDiscInfo.nDiscKind & (int)DISC_KIND_ENUM.IMAGE_DISC) == (int)DISC_KIND_ENUM.IMAGE_DISC)
+            if ((ThisBurnDiscInfo.nDiscKind & DISC_KIND_ENUM.IMAGE_DISC) == DISC_KIND_ENUM.IMAGE_DISC)
             {
                 if (ThisBurnDiscInfo.nImageDiscNumber >= 1)
                     ThisBurnDiscInfo.nImageDiscNumber--;
             }
 
-            if (((int)ThisBurnDiscInfo.nDiscKind & (int)DISC_KIND_ENUM.PATCH_DISC) == (int)DISC_KIND_ENUM.PATCH_DISC)
+            if ((ThisBurnDiscInfo.nDiscKind & DISC_KIND_ENUM.PATCH_DISC) == DISC_KIND_ENUM.PATCH_DISC)
             {
                 if (ThisBurnDiscInfo.nPatchDiscNumber >= 1)
                     ThisBurnDiscInfo.nPatchDiscNumber--;

@@ -447,7 +447,7 @@ namespace eRecoveryKernel
             long lThisBurnMaxSize = 0;
             // This is a fixed CD capacity in bytes used only for planning. The 95% margin from the
             // burn step is not applied here.
-            long MaterpieceCD = Convert.ToInt64(700110540);
+            long MaterpieceCD = 700110540;
             long lAlririoBootAndISOSize = 0;
 
             List<BURN_DATA> TotalBurnDataList = new List<BURN_DATA>();
@@ -512,7 +512,7 @@ namespace eRecoveryKernel
             long lThisBurnMaxSize = 0;
             // This is a fixed DVD capacity in bytes used for planning. It is passed as both the
             // disc size and the base for the space left.
-            lMaxBurnSize = Convert.ToInt64(4471953817);
+            lMaxBurnSize = 4471953817;
 
             List<BURN_DATA> TotalBurnDataList = new List<BURN_DATA>();
 
@@ -661,7 +661,7 @@ namespace eRecoveryKernel
                         string.Compare(fileInfo[j].FullName, szHiddenDriverLetter + @"\AlririoBoot.iso", StringComparison.OrdinalIgnoreCase) != 0 &&
                         string.Compare(fileInfo[j].FullName, szHiddenDriverLetter + @"\D2D\SystemCD.dat", StringComparison.OrdinalIgnoreCase) != 0)
                     {
-                        TotalSize += Convert.ToInt64(fileInfo[j].Length);
+                        TotalSize += fileInfo[j].Length;
                     }
 
                     if (RecursiveLevel == 1 && string.Compare(fileInfo[j].FullName, szHiddenDriverLetter + @"\BOOTMGR", StringComparison.OrdinalIgnoreCase) != 0 &&

@@ -66,7 +66,7 @@ namespace eRecoveryKernel
                 PlatformBrandEnum = GetBrand();
 
                 // Matched ordinal and case-insensitive, so "I" works too.
-                if (String.Compare(args[0].ToString(), "i", StringComparison.OrdinalIgnoreCase) == 0)
+                if (String.Compare(args[0], "i", StringComparison.OrdinalIgnoreCase) == 0)
                 {                    
                     
                     // Both brand branches do the same steps; they differ only in the
