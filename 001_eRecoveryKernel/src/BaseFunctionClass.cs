@@ -29,11 +29,10 @@ namespace eRecoveryKernel
 
 
 
-                string msg2 = szSendString;
                 byte[] bytes;
 
                 eRyImport.COPYDATASTRUCT_WIN32 MyCopyDataStruct = new eRyImport.COPYDATASTRUCT_WIN32();
-                bytes = Serialize(msg2);
+                bytes = Serialize(szSendString);
 
                 hMsg2 = GCHandle.Alloc(bytes, GCHandleType.Pinned);
 

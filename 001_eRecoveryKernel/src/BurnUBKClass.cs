@@ -281,9 +281,7 @@ namespace eRecoveryKernel
         {
             this.StartLog("BurnUBKClass: InitialToBeBurnDataList()");
 
-            long i = InitialImageDataList(ref ToBeBurnDataList);
-
-            lBurnSourceSize = i;
+            lBurnSourceSize = InitialImageDataList(ref ToBeBurnDataList);
             lElapsedSize = lBurnSourceSize;
 
             return true;
@@ -1084,14 +1082,11 @@ namespace eRecoveryKernel
             this.StartLog("BurnDataList count = " + BurnDataList.Count.ToString());
 
             int RecursiveLevel;
-            long Result;
 
             if (szHiddenDriverLetter.Length != 0)
             {
                 RecursiveLevel = 0;
-                Result = GetHiddenPartitionRootFileInfo(szHiddenDriverLetter, RecursiveLevel, ref BurnDataList);
-
-                return Result;
+                return GetHiddenPartitionRootFileInfo(szHiddenDriverLetter, RecursiveLevel, ref BurnDataList);
             }
 
             return 0;
@@ -1108,13 +1103,10 @@ namespace eRecoveryKernel
             this.StartLog("BurnDataList count = " + BurnDataList.Count.ToString());
 
             long Result;
-            long n;
 
             if (szUBKPath.Length != 0)
             {
-                // n is set but never read. The return value is the image size only and does not
-                // include the sort.
-                n = BurnDataList.Count;
+                // The return value is the image size only and does not include the sort.
                 Result = GetImageFileList(BurnUbkType, szUBKPath, ref BurnDataList);
 
                 if (BurnDataList.Count != 0)
