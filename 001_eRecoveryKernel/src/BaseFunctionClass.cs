@@ -21,7 +21,7 @@ namespace eRecoveryKernel
         /// </summary>
         public int SendMessageString(int Hwnd, int wParamValue, string szSendString)
         {
-            GCHandle hMsg2 = new GCHandle();
+            GCHandle hBytes = new GCHandle();
 
 
             try
@@ -34,11 +34,11 @@ namespace eRecoveryKernel
                 eRyImport.COPYDATASTRUCT_WIN32 MyCopyDataStruct = new eRyImport.COPYDATASTRUCT_WIN32();
                 bytes = Serialize(szSendString);
 
-                hMsg2 = GCHandle.Alloc(bytes, GCHandleType.Pinned);
+                hBytes = GCHandle.Alloc(bytes, GCHandleType.Pinned);
 
                 MyCopyDataStruct.dwData = 0;
                 MyCopyDataStruct.cbData = bytes.Length;
-                MyCopyDataStruct.lpData = hMsg2.AddrOfPinnedObject();
+                MyCopyDataStruct.lpData = hBytes.AddrOfPinnedObject();
 
                 GCHandle hMsg = GCHandle.Alloc(MyCopyDataStruct, GCHandleType.Pinned);
 
@@ -56,9 +56,9 @@ namespace eRecoveryKernel
             {
                 // The allocation is checked first, because Serialize can throw before the handle
                 // has been allocated.
-                if (hMsg2.IsAllocated)
+                if (hBytes.IsAllocated)
                 {
-                    hMsg2.Free();
+                    hBytes.Free();
                 }
             }
 

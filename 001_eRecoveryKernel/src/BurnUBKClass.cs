@@ -445,8 +445,8 @@ namespace eRecoveryKernel
             long lThisBurnMaxSize = 0;
             // This is a fixed CD capacity in bytes used only for planning. The 95% margin from the
             // burn step is not applied here.
-            long MaterpieceCD = 700110540;
-            long lAlririoBootAndISOSize = 0;
+            long lMaxBurnSize = 700110540;
+            long lThisBurnDataSize = 0;
 
             List<BURN_DATA> TotalBurnDataList = new List<BURN_DATA>();
 
@@ -461,28 +461,28 @@ namespace eRecoveryKernel
                 //Set free size of Disc = free size of Disc - AlririoBoot.iso, if scan CD needed
                 if(nCDNeed == 1)
                 {
-                    lThisBurnMaxSize = MaterpieceCD - GetAlririoBootISOFileSize();
+                    lThisBurnMaxSize = lMaxBurnSize - GetAlririoBootISOFileSize();
                     lTotalBurnSize += GetAlririoBootISOFileSize();
                 }
                 else
                 {
-                     lThisBurnMaxSize = MaterpieceCD;
+                     lThisBurnMaxSize = lMaxBurnSize;
                 }
                 //Calculate Node to be burn, if result is true, last Node had insert to this disc
-                if (!CalculateNodeToBurn(ref TotalBurnDataList, ref nEndNode, ref lAlririoBootAndISOSize, MaterpieceCD, lThisBurnMaxSize, nCDNeed,
+                if (!CalculateNodeToBurn(ref TotalBurnDataList, ref nEndNode, ref lThisBurnDataSize, lMaxBurnSize, lThisBurnMaxSize, nCDNeed,
                     ref nToolDiscNumber, ref nImageDiscNumber, ref disckind))
                 {
-                    lTotalBurnSize += lAlririoBootAndISOSize;
+                    lTotalBurnSize += lThisBurnDataSize;
                     // The next disc starts after this disc's last node, and its running sum is
                     // reset.
                     nEndNode++;
 
-                    lAlririoBootAndISOSize = 0;
+                    lThisBurnDataSize = 0;
                     nCDNeed++;
                 }
                 else
                 {
-                    lTotalBurnSize += lAlririoBootAndISOSize;
+                    lTotalBurnSize += lThisBurnDataSize;
                     break;
                 }
             }
@@ -515,7 +515,7 @@ namespace eRecoveryKernel
             List<BURN_DATA> TotalBurnDataList = new List<BURN_DATA>();
 
             InitialImageDataList(ref TotalBurnDataList);
-            long lAlririoBootAndISOSize = 0;
+            long lThisBurnDataSize = 0;
             while (TotalBurnDataList.Count != 0)
             {
                 //Set free size of Disc = free size of Disc - AlririoBoot.iso, if scan CD needed
@@ -528,7 +528,7 @@ namespace eRecoveryKernel
                      lThisBurnMaxSize = lMaxBurnSize;
                 }
                 //Calculate Node to be burn, if result is true, last Node had insert to this disc
-                if (CalculateNodeToBurn(ref TotalBurnDataList, ref nEndNode, ref lAlririoBootAndISOSize, lMaxBurnSize, lThisBurnMaxSize, nDVDNeed,
+                if (CalculateNodeToBurn(ref TotalBurnDataList, ref nEndNode, ref lThisBurnDataSize, lMaxBurnSize, lThisBurnMaxSize, nDVDNeed,
                     ref nToolDiscNumber, ref nImageDiscNumber, ref disckind))
                 {
                     break;
@@ -537,7 +537,7 @@ namespace eRecoveryKernel
                 {
                     nEndNode++;
 
-                    lAlririoBootAndISOSize = 0;
+                    lThisBurnDataSize = 0;
                     nDVDNeed++;
                 }
             }
