@@ -33,7 +33,7 @@ namespace eRecoveryUI_V3
 
         private void ApplyUIStyle()
         {
-            if (eAPHelper.GetCurrentUITheme() == UIStyle.Professional)
+            if (eAPHelper.GetCurrentUITheme() == UIStyle.Consumer)
             {
                 label_BackupSuccess.ForeColor = Color.FromArgb(0, 0, 0);
             }

@@ -26,7 +26,7 @@ namespace eRecoveryUI_V3
 
         private void ApplyUIStyle()
         {
-            if (eAPHelper.GetCurrentUITheme() == UIStyle.Professional)
+            if (eAPHelper.GetCurrentUITheme() == UIStyle.Consumer)
             {
                 label_BlankDisc.ForeColor = Color.FromArgb(0, 0, 0);
             }

@@ -48,14 +48,14 @@ namespace eRecoveryUI_V3
     {
       // The theme is read once, at construction, so a later theme change does not recolor an open
       // dialog.
-      if (eAPHelper.GetCurrentUITheme() == UIStyle.Style_1)
+      if (eAPHelper.GetCurrentUITheme() == UIStyle.Consumer)
       {
-        // The chained assignment gives all three controls one color, black under Style_1.
+        // The chained assignment gives all three controls one color, black under Consumer.
         label_Desp1.ForeColor = label_ShowError.ForeColor = this.linkLabel_Detail.LinkColor = Color.FromArgb(0, 0, 0);
       }
       else
       {
-        // Any theme other than Style_1 uses this navy, the same color the designer assigns by
+        // Any theme other than Consumer uses this navy, the same color the designer assigns by
         // default.
         label_Desp1.ForeColor = label_ShowError.ForeColor = this.linkLabel_Detail.LinkColor = Color.FromArgb(2, 41, 68);
       }

@@ -28,7 +28,7 @@ namespace eRecoveryUI_V3
 
         private void ApplyUIStyle()
         {
-            if (eAPHelper.GetCurrentUITheme() == UIStyle.Professional)
+            if (eAPHelper.GetCurrentUITheme() == UIStyle.Consumer)
             {
                 label_Warning.ForeColor = Color.FromArgb(0, 0, 0);
             }

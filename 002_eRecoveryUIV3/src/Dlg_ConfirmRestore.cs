@@ -28,7 +28,7 @@ namespace eRecoveryUI_V3
 
         private void ApplyUIStyle()
         {
-            if (eAPHelper.GetCurrentUITheme() == UIStyle.Classic)
+            if (eAPHelper.GetCurrentUITheme() == UIStyle.Consumer)
             {
                 label_Confirm.ForeColor = Color.FromArgb(0, 0, 0);
             }

@@ -37,7 +37,7 @@ namespace eRecoveryUI_V3
         }
         private void ApplyUIStyle()
         {
-            if (eAPHelper.GetCurrentUITheme() == Framework.Library.Enum.UIStyle.White)
+            if (eAPHelper.GetCurrentUITheme() == Framework.Library.Enum.UIStyle.Consumer)
             {
                 label_Extract.ForeColor = Color.FromArgb(0, 0, 0);
                 return;

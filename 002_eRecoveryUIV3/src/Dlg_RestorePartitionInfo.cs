@@ -45,7 +45,7 @@ namespace eRecoveryUI_V3
 
         private void ApplyUIStyle()
         {
-            if (eAPHelper.GetCurrentUITheme() == UIStyle.Classic)
+            if (eAPHelper.GetCurrentUITheme() == UIStyle.Consumer)
             {
                 label_Desp.ForeColor = label_PartitionInfo.ForeColor = Color.FromArgb(0, 0, 0);
             }

@@ -339,9 +339,9 @@ namespace eRecoveryUI_V3
 
     private void ApplyUIStyle()
     {
-      if (eAPHelper.GetCurrentUITheme() == UIStyle.Type_A)
+      if (eAPHelper.GetCurrentUITheme() == UIStyle.Consumer)
       {
-        // The four labels share one colour: black for Type_A, and the designer's dark blue for any
+        // The four labels share one colour: black for Consumer, and the designer's dark blue for any
         // other theme.
         this.label_BackupApp.ForeColor = this.label_BackupFac.ForeColor = this.label_CreateUBK.ForeColor = this.label_ManageUBK.ForeColor = System.Drawing.Color.FromArgb(0x00, 0x00, 0x00);
       }

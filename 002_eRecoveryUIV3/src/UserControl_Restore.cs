@@ -60,8 +60,8 @@ namespace eRecoveryUI_V3
         }
         private void ApplyUIStyle()
         {
-            // The Classic theme uses black label text; other themes use RGB 2,41,68.
-            if (Framework.Utility.eAPHelper.GetCurrentUITheme() == Framework.Library.Enum.UIStyle.Classic)
+            // The Consumer theme uses black label text; other themes use RGB 2,41,68.
+            if (Framework.Utility.eAPHelper.GetCurrentUITheme() == Framework.Library.Enum.UIStyle.Consumer)
             {
                 label_Password.ForeColor = label_RestoreApp.ForeColor = label_RestoreFac.ForeColor = label_RestoreUBK.ForeColor = Color.FromArgb(0, 0, 0);
             }

@@ -41,7 +41,7 @@ namespace eRecoveryUI_V3
         /// </summary>
         private void ApplyUIStyle()
         {
-            if (eAPHelper.GetCurrentUITheme() == Framework.Library.Enum.UIStyle.Light)
+            if (eAPHelper.GetCurrentUITheme() == Framework.Library.Enum.UIStyle.Consumer)
             {
                 this.label_BackupTo.ForeColor = this.label_BurnDisc.ForeColor = this.label_ElapseBurningTime.ForeColor = this.label_ElapsedVerifyingTime.ForeColor = 
                 this.label_EstimateTimeRemaining.ForeColor = this.label_ShowBackupTo.ForeColor = this.label_ShowBurningTime.ForeColor = this.label_ShowBurnProgress.ForeColor =

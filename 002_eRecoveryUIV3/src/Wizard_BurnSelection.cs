@@ -20,7 +20,7 @@ namespace eRecoveryUI_V3
 
         private void ApplyUIStyle()
         {
-            if (Framework.Utility.eAPHelper.GetCurrentUITheme() == Framework.Library.Enum.UIStyle.DARK)
+            if (Framework.Utility.eAPHelper.GetCurrentUITheme() == Framework.Library.Enum.UIStyle.Consumer)
             {
                 label_Backup.ForeColor = label_CDDVDCount.ForeColor = label_Description1.ForeColor = label_DiscLabelName.ForeColor = label_EstimateSize.ForeColor = label_Name.ForeColor = label_ShowDiscLabel.ForeColor = label_ShowEstimateSize.ForeColor = checkBox_Verify.EnabledTextColor = Color.FromArgb(0, 0, 0);
             }

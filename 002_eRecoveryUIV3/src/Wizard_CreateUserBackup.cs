@@ -70,7 +70,7 @@ namespace eRecoveryUI_V3
 
         private void ApplyUIStyle()
         {
-            if (eAPHelper.GetCurrentUITheme() == Framework.Library.Enum.UIStyle.Light)
+            if (eAPHelper.GetCurrentUITheme() == Framework.Library.Enum.UIStyle.Consumer)
             {
                 this.labBackupType.ForeColor = this.labDest.ForeColor = this.radioButton_Full.ForeColor = this.radioButton_Incremental.ForeColor
                     = this.labFullDesp.ForeColor = this.labIncrementalDesp.ForeColor = Color.FromArgb(0, 0, 0);

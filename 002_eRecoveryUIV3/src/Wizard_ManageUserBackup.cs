@@ -531,7 +531,7 @@ namespace eRecoveryUI_V3
         private void ApplyUIStyle()
         {
             //color
-            if (eAPHelper.GetCurrentUITheme() == UIStyle.Light)
+            if (eAPHelper.GetCurrentUITheme() == UIStyle.Consumer)
             {
                 this.labBackPoint.ForeColor = this.labDest.ForeColor = Color.FromArgb(0, 0, 0);
             }//if

@@ -456,10 +456,10 @@ namespace eRecoveryUI_V3
         /// </summary>
         private void ApplyUIStyle()
         {
-            // Theme 0 uses black text and any other theme uses the dark blue from the designer.
+            // Consumer uses black text and any other theme uses the dark blue from the designer.
             // This also overwrites labFreeSpace's color, which is why the space check runs
             // afterwards.
-            if (eAPHelper.GetCurrentUITheme() == 0)
+            if (eAPHelper.GetCurrentUITheme() == Framework.Library.Enum.UIStyle.Consumer)
             {
                 this.labAvailableSpace.ForeColor =
                 this.labEstimatedSize.ForeColor =

@@ -38,7 +38,7 @@ namespace eRecoveryUI_V3
 
         private void ApplyUIStyle()
         {
-            if (eAPHelper.GetCurrentUITheme() == Framework.Library.Enum.UIStyle.Professional)
+            if (eAPHelper.GetCurrentUITheme() == Framework.Library.Enum.UIStyle.Consumer)
             {
                 this.labReminder.ForeColor = this.labReminderTitle.ForeColor = Color.FromArgb(0, 0, 0);
             }

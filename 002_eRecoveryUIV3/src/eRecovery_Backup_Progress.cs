@@ -326,8 +326,8 @@ namespace eRecoveryUI_V3
 
         private void ApplyUIStyle()
         {
-            // The Professional theme uses black text, and other themes keep the designer color.
-            if (eAPHelper.GetCurrentUITheme() == UIStyle.Professional)
+            // The Consumer theme uses black text, and other themes keep the designer color.
+            if (eAPHelper.GetCurrentUITheme() == UIStyle.Consumer)
             {
                 this.labBackupPoint.ForeColor = this.labBackupPointName.ForeColor = this.label_ShowBackupElapseTime.ForeColor = this.label_ShowBackupPercet.ForeColor = this.label_ShowBackupRemainTime.ForeColor
                     = this.labElapsed.ForeColor = this.labLeft.ForeColor = this.labProgress.ForeColor = Color.FromArgb(0x00, 0x00, 0x0);
@@ -497,7 +497,7 @@ namespace eRecoveryUI_V3
 
          private void ApplyUIStyle()
          {
-             if (eAPHelper.GetCurrentUITheme() == UIStyle.Professional)
+             if (eAPHelper.GetCurrentUITheme() == UIStyle.Consumer)
              {
                  this.labBackupFailDesp1.ForeColor = Color.FromArgb(0x00, 0x00, 0x00);
              }

@@ -39,21 +39,12 @@ namespace Framework.Library.Enum
     }
 
     /// <summary>
-    /// UI theme as eAPHelper.GetCurrentUITheme reports it. Every form tests the theme that gives
-    /// black text under another name (Consumer, the literal 0, Type_A, Classic, DARK, Light,
-    /// Professional, Style_1, White); they all name the consumer theme, so one theme colours all
-    /// forms alike. Commercial is the other theme (Commercial_ images, dark blue text).
+    /// UI theme as eAPHelper.GetCurrentUITheme reports it. Consumer is the theme that gives black
+    /// text; Commercial is the other theme (Commercial_ images, dark blue text).
     /// </summary>
     public enum UIStyle
     {
         Consumer = 0,
-        Type_A = Consumer,
-        Classic = Consumer,
-        DARK = Consumer,
-        Light = Consumer,
-        Professional = Consumer,
-        Style_1 = Consumer,
-        White = Consumer,
         Commercial = 1
     }
 
