@@ -68,7 +68,7 @@ namespace eRecoveryUI_V3
             // At 120 DPI the tab strip is scaled by 120/96 = 1.25. For example, width 160 becomes
             // 200, and height 29 becomes 36 after truncation. Other DPI settings keep the designer
             // sizes.
-            if (dpiSetting == DPISetting.DPISetting_120DPI)
+            if (dpiSetting == DPISetting.D120)
             {
                 mainTab_MainForm.WidthOfTab = (int)(mainTab_MainForm.WidthOfTab * 1.25);
                 mainTab_MainForm.HeightOfTab = (int)(mainTab_MainForm.HeightOfTab * 1.25);

@@ -89,7 +89,7 @@ namespace eRecoveryUI_V3
             dpiSetting = eAPHelper.GetDPISetting();
 
             // If DPI settings is 125%,it will adapt resopnsive mode of maintab, tabpage and control size of the mainform.
-            if (dpiSetting == DPISetting.DPI_125)
+            if (dpiSetting == DPISetting.D120)
             {
                 // For example, 160 × 1.25 = 200 and 29 × 1.25 = 36.25, which truncates to 36.
                 mainTab_MainForm.WidthOfTab = (int)(mainTab_MainForm.WidthOfTab * 1.25);
@@ -430,7 +430,7 @@ namespace eRecoveryUI_V3
         /// <summary>
         /// DPISetting variable.
         /// </summary>
-        public static DPISetting dpiSetting = DPISetting.DPI_100;
+        public static DPISetting dpiSetting = DPISetting.D96;
 
         /// <summary>
         /// Static, so one help viewer is shared by every instance of this form.

@@ -50,7 +50,7 @@ namespace eRecoveryUI_V3
         /// This is static and overwritten by every instance in InitialUIStyle, so all instances
         /// share the last value read.
         /// </summary>
-        static public DPISetting dpiSetting = DPISetting.DPI_0_96;
+        static public DPISetting dpiSetting = DPISetting.D96;
 
         /// <summary>
         /// Constructor
@@ -511,7 +511,7 @@ namespace eRecoveryUI_V3
             button_Delete.Location = new Point(button_Rename.Location.X - button_Delete.Width - 10, button_Rename.Location.Y);
 
             dpiSetting = eAPHelper.GetDPISetting();
-            if (dpiSetting == Framework.Library.Enum.DPISetting.DPI_1_25)
+            if (dpiSetting == Framework.Library.Enum.DPISetting.D120)
             {
                 // At 125% DPI each column is widened by a quarter and truncated, so 100 becomes
                 // 125 and 90 becomes 112.

@@ -19,20 +19,15 @@ namespace Framework.Library.Enum
     }
 
     /// <summary>
-    /// Screen DPI as eAPHelper.GetDPISetting reports it. The parts test the same setting under
-    /// several names, so the names of one DPI share one value.
+    /// Screen DPI as eAPHelper.GetDPISetting reports it. The menu plug-in tests 120 DPI as Large,
+    /// so that name shares the value of D120.
     /// </summary>
     public enum DPISetting
     {
         // 96 DPI (100 %)
         D96 = 0,
-        DPI_100 = D96,
-        DPI_0_96 = D96,
         // 120 DPI (125 %)
         D120 = 1,
-        DPI_125 = D120,
-        DPI_1_25 = D120,
-        DPISetting_120DPI = D120,
         Large = D120,
         // 144 DPI (150 %)
         DPISetting_144DPI = 2
