@@ -78,7 +78,7 @@ namespace eRecoveryUI_V3
 			        GCHandle cds_gh = GCHandle.Alloc(cds_Win32, GCHandleType.Pinned);
 			        try
 			        {
-				        eRyImport.SendMessage((int)Hwnd, 74, wParamValue, cds_gh.AddrOfPinnedObject());
+				        eRyImport.SendMessage(Hwnd, 74, wParamValue, cds_gh.AddrOfPinnedObject());
 			        }
 			        finally
 			        {
@@ -108,7 +108,7 @@ namespace eRecoveryUI_V3
 			        GCHandle cds_gh = GCHandle.Alloc(cds_x64, GCHandleType.Pinned);
 			        try
 			        {
-				        eRyImport.SendMessage((int)Hwnd, 74, wParamValue, cds_gh.AddrOfPinnedObject());
+				        eRyImport.SendMessage(Hwnd, 74, wParamValue, cds_gh.AddrOfPinnedObject());
 			        }
 			        finally
 			        {
@@ -254,7 +254,7 @@ namespace eRecoveryUI_V3
                     SetupFileSize = Convert.ToUInt32(sb1.ToString());
 
                     fi = new FileInfo(FilePath);
-                    if (fi.Length != (long)SetupFileSize)
+                    if (fi.Length != SetupFileSize)
                     {
                         Result = true;
                         break;
@@ -290,10 +290,10 @@ namespace eRecoveryUI_V3
 
                     // This first call passes no buffer, only to learn the required size in dwSize.
                     // Its result is overwritten below.
-                    r = eRyImport.GetTokenInformation((IntPtr)identity.Token,
+                    r = eRyImport.GetTokenInformation(identity.Token,
                                                       TOKEN_INFORMATION_CLASS.TokenGroups,
-                                                      (IntPtr)IntPtr.Zero,
-                                                      (uint)dwSize,
+                                                      IntPtr.Zero,
+                                                      dwSize,
                                                       out dwSize                                                       
                                                       );
 
@@ -304,7 +304,7 @@ namespace eRecoveryUI_V3
 			        // The six-byte authority value is big-endian, so only the last byte is set.
 			        authority.value = new byte[6];
 
-			        byte last_byte = (byte)5;
+			        byte last_byte = 5;
 			        authority.value[5] = last_byte;
 			
 			        IntPtr sid = IntPtr.Zero;
@@ -312,10 +312,10 @@ namespace eRecoveryUI_V3
 
 			        if (eRyImport.IsValidSid(sid))
 			        {
-				        r = eRyImport.GetTokenInformation((IntPtr)identity.Token,
+				        r = eRyImport.GetTokenInformation(identity.Token,
                                                           TOKEN_INFORMATION_CLASS.TokenGroups,
-                                                          (IntPtr)ptrGroupInfo, 
-                                                          (uint)dwSize, 
+                                                          ptrGroupInfo, 
+                                                          dwSize, 
                                                           out dwSize  
                                                           );
 
@@ -330,7 +330,7 @@ namespace eRecoveryUI_V3
 					        uint i;
 					        for (i = 0; i < iGroupCount; i++)
 					        {
-                                eRyImport.SID_AND_ATTRIBUTES saa = (eRyImport.SID_AND_ATTRIBUTES)Marshal.PtrToStructure((IntPtr)ptr, typeof(eRyImport.SID_AND_ATTRIBUTES));
+                                eRyImport.SID_AND_ATTRIBUTES saa = (eRyImport.SID_AND_ATTRIBUTES)Marshal.PtrToStructure(ptr, typeof(eRyImport.SID_AND_ATTRIBUTES));
 
 						        if (eRyImport.IsValidSid(saa.Sid) && eRyImport.EqualSid(saa.Sid, sid))
 						        {
@@ -340,7 +340,7 @@ namespace eRecoveryUI_V3
 
 							        return true;
 						        }
-						        ptr = new IntPtr((Int64)((IntPtr)ptr).ToInt64() + Marshal.SizeOf(typeof(eRyImport.SID_AND_ATTRIBUTES)));
+						        ptr = new IntPtr(ptr.ToInt64() + Marshal.SizeOf(typeof(eRyImport.SID_AND_ATTRIBUTES)));
 					        }
 				        }
 			        }

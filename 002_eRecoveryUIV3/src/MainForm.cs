@@ -353,10 +353,10 @@ namespace eRecoveryUI_V3
             this.ChkKernelInitTimer.Enabled = false;
             PollingeRyMainCount++;
             // Only a reply of 1 counts as ready.
-            int KernelState = (int)(IntPtr)eRyImport.SendMessage(this.eRyMainHwnd, 1531, 61200, 0);
+            int KernelState = (int)eRyImport.SendMessage(this.eRyMainHwnd, 1531, 61200, 0);
             if (KernelState == 1)
             {
-                int TempValue = (int)(IntPtr)eRyImport.SendMessage(this.eRyMainHwnd, 1524, 60018, 0);
+                int TempValue = (int)eRyImport.SendMessage(this.eRyMainHwnd, 1524, 60018, 0);
                 // A reply of 0 marks the disk as non-BitLocker, and any other value marks it as
                 // BitLocker. If the kernel never becomes ready, BitLockerValue is never set.
                 if (TempValue == 0)

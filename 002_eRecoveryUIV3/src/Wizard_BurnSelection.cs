@@ -188,7 +188,7 @@ namespace eRecoveryUI_V3
             switch (msg.Msg)
             {
                 case WM_COPYDATA:
-                    IntPtr wParam = (IntPtr)msg.WParam;
+                    IntPtr wParam = msg.WParam;
                     switch (wParam.ToInt32())
                     {
                         case 60701:
