@@ -66,9 +66,8 @@ namespace eRecoveryUI_V3
 		        GCHandle gHandle = new GCHandle();
 		        try
 		        {
-			        string str = szSendString;
 			        eRyImport.COPYDATASTRUCT_WIN32 cds_Win32 = new eRyImport.COPYDATASTRUCT_WIN32();
-			        byte[] sarr = BaseFunction.Serialize(str);
+			        byte[] sarr = BaseFunction.Serialize(szSendString);
 			        // The payload and the struct stay pinned for the whole SendMessage call so
 			        // both addresses remain valid. Both handles are freed in finally blocks.
 			        gHandle = GCHandle.Alloc(sarr, GCHandleType.Pinned);
@@ -98,9 +97,8 @@ namespace eRecoveryUI_V3
 		        GCHandle gHandle = new GCHandle();
 		        try
 		        {
-			        string str = szSendString;
 			        eRyImport.COPYDATASTRUCT_X64 cds_x64 = new eRyImport.COPYDATASTRUCT_X64();
-			        byte[] sarr = BaseFunction.Serialize(str);
+			        byte[] sarr = BaseFunction.Serialize(szSendString);
 			        gHandle = GCHandle.Alloc(sarr, GCHandleType.Pinned);
 			        cds_x64.dwData = 0;
 			        cds_x64.cbData = sarr.Length;

@@ -41,9 +41,7 @@ namespace eRecoveryUI_V3
         /// </summary>
         protected override void WndProc(ref Message msg)
         {
-            int WM_ERECY = msg.Msg;
-
-            switch (WM_ERECY)
+            switch (msg.Msg)
             {
                 case WM_ERYOTHER:
                     ProcessOtherMsg(WParamValue: (int)msg.WParam, LParamValue: (int)msg.LParam);
@@ -54,8 +52,7 @@ namespace eRecoveryUI_V3
 
         private void ProcessOtherMsg(Int32 WParamValue, Int32 LParamValue)
         {
-            int WP_MSG_TYPE = WParamValue; /* the type of this message */
-            switch (WP_MSG_TYPE)
+            switch (WParamValue)
             {
                 case ERYCMDLINE:
                     CheckKernelSatus(LParamValue);

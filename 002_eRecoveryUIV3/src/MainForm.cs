@@ -107,8 +107,6 @@ namespace eRecoveryUI_V3
         /// </summary>
         private void LauncheRecoveryKernel()
         {
-            BaseFunction BaseFunc = new BaseFunction();
-
             string GeteRyMainPath = this.GeteRyMainPath();
 
             System.Diagnostics.ProcessStartInfo startInfo = new System.Diagnostics.ProcessStartInfo();

@@ -122,7 +122,6 @@ namespace eRecoveryUI_V3
         /// </summary>
         private void LauncheRecoveryKernel()
         {
-            new BaseFunction();
             // Find eRecoveryMain.exe program path 
             string eRyMainPath = this.GeteRyMainPath();
             ProcessStartInfo p = new ProcessStartInfo();

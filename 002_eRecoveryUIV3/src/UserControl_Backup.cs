@@ -372,8 +372,7 @@ namespace eRecoveryUI_V3
     /// </summary>
     private void ProcessUISelfMsg(Int32 WParamValue, Int32 LParamValue)
     {
-      Int32 WParam = WParamValue;
-      switch (WParam)
+      switch (WParamValue)
       {
         case 61000: // Launch by main from Busy
           this.BurnFlow();
@@ -428,8 +427,7 @@ namespace eRecoveryUI_V3
 
         if (this.BurnFuncEnum == BURN_FUNC_ENUM.LAUNCH_FACTORY)
         {
-          IntPtr handle = this.Handle;
-          eRyImport.PostMessage(handle.ToInt32(), 1529, 61000, 0);
+          eRyImport.PostMessage(this.Handle.ToInt32(), 1529, 61000, 0);
         }
         else if (this.BurnFuncEnum == BURN_FUNC_ENUM.LAUNCH_USERBACKUP)
         {

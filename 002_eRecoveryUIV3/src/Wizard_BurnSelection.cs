@@ -188,8 +188,7 @@ namespace eRecoveryUI_V3
             switch (msg.Msg)
             {
                 case WM_COPYDATA:
-                    IntPtr wParam = msg.WParam;
-                    switch (wParam.ToInt32())
+                    switch (msg.WParam.ToInt32())
                     {
                         case 60701:
                             ProcessODDInfo(msg.WParam, msg.LParam);
