@@ -11,8 +11,8 @@ namespace eRecoveryUI_V3
         /// </summary>
         private const int WM_ERECOVERY = 1524;
         private const int WM_ERYOTHER = 1531;
-        private const int STARTERY_KERNEL = 60003;
-        private const int ERYCMDLINE = 61200;
+        private const int REGISTER_HANDLE = 60003;
+        private const int KERNEL_STATUS = 61200;
         private const int KERNEL_SUCCESS = 1;
 
         int eRyMainHwnd;
@@ -54,7 +54,7 @@ namespace eRecoveryUI_V3
         {
             switch (WParamValue)
             {
-                case ERYCMDLINE:
+                case KERNEL_STATUS:
                     CheckKernelSatus(LParamValue);
                     break;
                 default:
@@ -87,8 +87,8 @@ namespace eRecoveryUI_V3
             // interval.
             WaitKernelTimer.Enabled = false;
             // Passes this dialog's handle so the main window can send the kernel status back here.
-            eRyImport.PostMessage(eRyMainHwnd, WM_ERECOVERY, STARTERY_KERNEL, (int)this.Handle);
-            eRyImport.PostMessage(eRyMainHwnd, WM_ERYOTHER, ERYCMDLINE, 0);
+            eRyImport.PostMessage(eRyMainHwnd, WM_ERECOVERY, REGISTER_HANDLE, (int)this.Handle);
+            eRyImport.PostMessage(eRyMainHwnd, WM_ERYOTHER, KERNEL_STATUS, 0);
             WaitKernelTimer.Enabled = true;
         }
 

@@ -107,11 +107,11 @@ namespace eRecoveryUI_V3
         /// </summary>
         private void LauncheRecoveryKernel()
         {
-            string GeteRyMainPath = this.GeteRyMainPath();
+            string eRyMainPath = this.GeteRyMainPath();
 
             System.Diagnostics.ProcessStartInfo startInfo = new System.Diagnostics.ProcessStartInfo();
-            startInfo.WorkingDirectory = GeteRyMainPath;
-            startInfo.FileName = GeteRyMainPath + @"\eRecoveryMain.exe";
+            startInfo.WorkingDirectory = eRyMainPath;
+            startInfo.FileName = eRyMainPath + @"\eRecoveryMain.exe";
             System.Diagnostics.Process.Start(startInfo);
 
             this.timer_FindeRyMain.Start();
@@ -354,10 +354,10 @@ namespace eRecoveryUI_V3
             int KernelState = (int)eRyImport.SendMessage(this.eRyMainHwnd, 1531, 61200, 0);
             if (KernelState == 1)
             {
-                int TempValue = (int)eRyImport.SendMessage(this.eRyMainHwnd, 1524, 60018, 0);
+                int BitLockerStatus = (int)eRyImport.SendMessage(this.eRyMainHwnd, 1524, 60018, 0);
                 // A reply of 0 marks the disk as non-BitLocker, and any other value marks it as
                 // BitLocker. If the kernel never becomes ready, BitLockerValue is never set.
-                if (TempValue == 0)
+                if (BitLockerStatus == 0)
                 {
                     this.userControl_Backup1.BitLockerValue = DISK_STATUS_ENUM.NON_BITLOCKER_DISK;
                     this.userControl_Restore1.BitLockerValue = DISK_STATUS_ENUM.NON_BITLOCKER_DISK;

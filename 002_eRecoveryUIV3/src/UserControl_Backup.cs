@@ -593,11 +593,11 @@ namespace eRecoveryUI_V3
 
       {
         nValue = eRyImport.SendMessage(eRyMainHwnd, 1528, 60221, 0);
-        Int32 nBurnAPI = nValue.ToInt32();
+        Int32 nCDNeed = nValue.ToInt32();
         nValue = eRyImport.SendMessage(eRyMainHwnd, 1528, 60222, 0);
-        Int32 nBurnFeature = nValue.ToInt32();
+        Int32 nDVDNeed = nValue.ToInt32();
         nValue = eRyImport.SendMessage(eRyMainHwnd, 1528, 60223, 0);
-        Int32 nBurnVenderCode = nValue.ToInt32();
+        Int32 nEstimateBurnSize = nValue.ToInt32();
         Boolean bVerify = false;
         // Verification is preset only for USERBACKUP. The wizard's own VerifyValue then replaces
         // it.
@@ -607,7 +607,7 @@ namespace eRecoveryUI_V3
         }
 
         this.SetAuToPlayEnable(false);
-        Wizard_BurnSelection wizardBurnSelection = new Wizard_BurnSelection(eRyMainHwnd, ParentLocation, ParentSize, nBurnAPI, nBurnFeature, nBurnVenderCode, BurnFuncEnum, bVerify);
+        Wizard_BurnSelection wizardBurnSelection = new Wizard_BurnSelection(eRyMainHwnd, ParentLocation, ParentSize, nCDNeed, nDVDNeed, nEstimateBurnSize, BurnFuncEnum, bVerify);
         wizardBurnSelection.ShowDialog(this);
 
         // This test comes before the OK check, so a Yes from a user backup selection leaves with 2
