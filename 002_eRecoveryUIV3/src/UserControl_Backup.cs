@@ -514,7 +514,7 @@ namespace eRecoveryUI_V3
         {
           this.BurnFuncEnum = BURN_FUNC_ENUM.USERBACKUP;
           burnResult = this.BurnFlow();
-          if (burnResult == 2)
+          if (burnResult == eRyConstants.RETURN_BURN_FLOW_PREVIOUS_CLICK)
           {
             // Continue Loop
           }
@@ -615,7 +615,7 @@ namespace eRecoveryUI_V3
         if (this.BurnFuncEnum == BURN_FUNC_ENUM.USERBACKUP && wizardBurnSelection.DialogResult == DialogResult.Yes)
         {
           this.SetAuToPlayEnable(true);
-          return 2;
+          return eRyConstants.RETURN_BURN_FLOW_PREVIOUS_CLICK;
         }
         else if (wizardBurnSelection.DialogResult != DialogResult.OK)
         {
@@ -626,7 +626,7 @@ namespace eRecoveryUI_V3
 
           eRyImport.PostMessage(eRyMainHwnd, 1528, 60220, 0);
           this.SetAuToPlayEnable(true);
-          return 1;
+          return eRyConstants.RETURN_BURN_FLOW_UNFINISH;
         }
         else
         {
@@ -689,7 +689,7 @@ namespace eRecoveryUI_V3
                     }
                   }
 
-                  return 1;
+                  return eRyConstants.RETURN_BURN_FLOW_UNFINISH;
                 }
               }
               else
@@ -723,7 +723,7 @@ namespace eRecoveryUI_V3
                     }
                   }
 
-                  return 1;
+                  return eRyConstants.RETURN_BURN_FLOW_UNFINISH;
                 }
               }
 
@@ -814,7 +814,7 @@ namespace eRecoveryUI_V3
               }
 
               this.SetAuToPlayEnable(true);
-              return 1;
+              return eRyConstants.RETURN_BURN_FLOW_UNFINISH;
             }
             else
             {
@@ -842,7 +842,7 @@ namespace eRecoveryUI_V3
                 }
                 this.SetAuToPlayEnable(true);
 
-                return 0;
+                return eRyConstants.RETURN_BURN_FLOW_FINISH;
               }
               else
               {
@@ -866,7 +866,7 @@ namespace eRecoveryUI_V3
                   }
 
                   this.SetAuToPlayEnable(true);
-                  return 1;
+                  return eRyConstants.RETURN_BURN_FLOW_UNFINISH;
                 }
               }
             }
