@@ -53,7 +53,7 @@ namespace eRecoveryUI_V3
         }
 
         /// <summary>
-        /// Sends a string to Hwnd in message 74, with a COPYDATASTRUCT pointer in lParam. The text
+        /// Sends a string to Hwnd as WM_COPYDATA, with a COPYDATASTRUCT pointer in lParam. The text
         /// goes out as a BinaryFormatter stream of one string, the layout Deserialize parses.
         /// Always returns 1, whatever the target replies.
         /// </summary>
@@ -77,7 +77,7 @@ namespace eRecoveryUI_V3
 			        GCHandle cds_gh = GCHandle.Alloc(cds_Win32, GCHandleType.Pinned);
 			        try
 			        {
-				        eRyImport.SendMessage(Hwnd, 74, wParamValue, cds_gh.AddrOfPinnedObject());
+				        eRyImport.SendMessage(Hwnd, (int)Framework.Utility.IMsg.WM_COPYDATA, wParamValue, cds_gh.AddrOfPinnedObject());
 			        }
 			        finally
 			        {
@@ -106,7 +106,7 @@ namespace eRecoveryUI_V3
 			        GCHandle cds_gh = GCHandle.Alloc(cds_x64, GCHandleType.Pinned);
 			        try
 			        {
-				        eRyImport.SendMessage(Hwnd, 74, wParamValue, cds_gh.AddrOfPinnedObject());
+				        eRyImport.SendMessage(Hwnd, (int)Framework.Utility.IMsg.WM_COPYDATA, wParamValue, cds_gh.AddrOfPinnedObject());
 			        }
 			        finally
 			        {

@@ -203,7 +203,7 @@ namespace eRecoveryUI_V3
         }
 
         /// <summary>
-        /// Asks the help viewer to close its window, then posts message 16 to the engine without
+        /// Asks the help viewer to close its window, then posts WM_CLOSE to the engine without
         /// waiting for a reply. The engine gets nothing if its window was never found.
         /// </summary>
         private void MainForm_FormClosing(object sender, FormClosingEventArgs e)
@@ -218,7 +218,7 @@ namespace eRecoveryUI_V3
 
             if (this.eRyMainHwnd != 0)
             {
-                eRyImport.PostMessage(this.eRyMainHwnd, 16, 0, 0);
+                eRyImport.PostMessage(this.eRyMainHwnd, Framework.Library.Constant.WM_CLOSE, 0, 0);
             }
         }
 
