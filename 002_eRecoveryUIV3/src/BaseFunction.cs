@@ -302,8 +302,7 @@ namespace eRecoveryUI_V3
 			        // The six-byte authority value is big-endian, so only the last byte is set.
 			        authority.value = new byte[6];
 
-			        byte last_byte = 5;
-			        authority.value[5] = last_byte;
+			        authority.value[5] = 5;
 			
 			        IntPtr sid = IntPtr.Zero;
 			        eRyImport.AllocateAndInitializeSid(ref authority, 2, 0x20, 0x220, 0,0, 0, 0, 0, 0, out sid);

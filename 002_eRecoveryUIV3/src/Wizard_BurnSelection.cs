@@ -95,8 +95,7 @@ namespace eRecoveryUI_V3
 
             // The width is the rounded text width plus 28, and the height is kept. A width of
             // 171.6 gives 200.
-            Size _size = new Size(Convert.ToInt32(Size.Width) + 28, checkBox_Verify.Size.Height);
-            checkBox_Verify.Size = _size;
+            checkBox_Verify.Size = new Size(Convert.ToInt32(Size.Width) + 28, checkBox_Verify.Size.Height);
 
             //Set UI Text
             if (BurnFuncEnum == BURN_FUNC_ENUM.FACTORY || BurnFuncEnum == BURN_FUNC_ENUM.LAUNCH_FACTORY)
