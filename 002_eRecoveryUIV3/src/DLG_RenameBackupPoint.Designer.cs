@@ -87,7 +87,7 @@ namespace eRecoveryUI_V3
             this.label_BPName.SecondImage = null;
             this.label_BPName.SetTransparency = false;
             this.label_BPName.Sizable = false;
-            this.label_BPName.TextAlignmentLevel = Framework.UIComponent.Label.AlignmentLevel.TopLeft;
+            this.label_BPName.TextAlignmentLevel = Framework.UIComponent.Label.AlignmentLevel.Normal;
             this.label_BPName.ThirdImage = null;
             // 
             // label_MaxLength
@@ -106,7 +106,7 @@ namespace eRecoveryUI_V3
             this.label_MaxLength.SecondImage = null;
             this.label_MaxLength.SetTransparency = false;
             this.label_MaxLength.Sizable = false;
-            this.label_MaxLength.TextAlignmentLevel = Framework.UIComponent.Label.AlignmentLevel.TopLeft;
+            this.label_MaxLength.TextAlignmentLevel = Framework.UIComponent.Label.AlignmentLevel.Normal;
             this.label_MaxLength.ThirdImage = null;
             // 
             // DLG_RenameBackupPoint

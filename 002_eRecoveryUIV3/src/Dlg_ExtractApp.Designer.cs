@@ -51,7 +51,7 @@ namespace eRecoveryUI_V3
             this.label_Extract.SecondImage = null;
             this.label_Extract.SetTransparency = false;
             this.label_Extract.Sizable = false;
-            this.label_Extract.TextAlignmentLevel = Framework.UIComponent.Label.AlignmentLevel.BEGIN;
+            this.label_Extract.TextAlignmentLevel = Framework.UIComponent.Label.AlignmentLevel.Normal;
             this.label_Extract.ThirdImage = null;
             // 
             // searchBar1

@@ -71,7 +71,7 @@ namespace eRecoveryUI_V3
       label_BackupFac.SecondImage = null;
       label_BackupFac.SetTransparency = false;
       label_BackupFac.Sizable = false;
-      label_BackupFac.TextAlignmentLevel = Framework.UIComponent.Label.AlignmentLevel.Leftmost;
+      label_BackupFac.TextAlignmentLevel = Framework.UIComponent.Label.AlignmentLevel.Left;
       label_BackupFac.ThirdImage = null;
       label_BackupFac.ToolTipEnabled = true;
       // 
@@ -89,7 +89,7 @@ namespace eRecoveryUI_V3
       label_BackupApp.SecondImage = null;
       label_BackupApp.SetTransparency = false;
       label_BackupApp.Sizable = false;
-      label_BackupApp.TextAlignmentLevel = Framework.UIComponent.Label.AlignmentLevel.Leftmost;
+      label_BackupApp.TextAlignmentLevel = Framework.UIComponent.Label.AlignmentLevel.Left;
       label_BackupApp.ThirdImage = null;
       label_BackupApp.ToolTipEnabled = true;
       // 
@@ -107,7 +107,7 @@ namespace eRecoveryUI_V3
       label_ManageUBK.SecondImage = null;
       label_ManageUBK.SetTransparency = false;
       label_ManageUBK.Sizable = false;
-      label_ManageUBK.TextAlignmentLevel = Framework.UIComponent.Label.AlignmentLevel.Leftmost;
+      label_ManageUBK.TextAlignmentLevel = Framework.UIComponent.Label.AlignmentLevel.Left;
       label_ManageUBK.ThirdImage = null;
       label_ManageUBK.ToolTipEnabled = true;
       // 
@@ -241,7 +241,7 @@ namespace eRecoveryUI_V3
       label_CreateUBK.SecondImage = null;
       label_CreateUBK.SetTransparency = false;
       label_CreateUBK.Sizable = false;
-      label_CreateUBK.TextAlignmentLevel = Framework.UIComponent.Label.AlignmentLevel.Leftmost;
+      label_CreateUBK.TextAlignmentLevel = Framework.UIComponent.Label.AlignmentLevel.Left;
       label_CreateUBK.ThirdImage = null;
       label_CreateUBK.ToolTipEnabled = true;
       // 

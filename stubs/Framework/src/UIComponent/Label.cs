@@ -8,18 +8,15 @@ namespace Framework.UIComponent
     public class Label : System.Windows.Forms.Label
     {
         /// <summary>
-        /// Text placement. The parts use several names for the same placement.
+        /// Text placement. The menu plug-in names Normal as ALIGNMENT_LEVEL0.
         /// </summary>
         public enum AlignmentLevel
         {
             // text from the top-left corner, as a plain label
             Normal = 0,
             ALIGNMENT_LEVEL0 = Normal,
-            BEGIN = Normal,
-            TopLeft = Normal,
             // left edge, vertically centred
             Left = 1,
-            Leftmost = Left,
             // centred
             Center = 2
         }
