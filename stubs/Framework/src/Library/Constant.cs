@@ -1,5 +1,5 @@
 // Stand-in for the maker's UI framework: Framework.Library constants and the message numbers of
-// the backup progress window. The numbers are the kernel's (001 eRyMsg.cs, BackupClass posts).
+// the backup progress window. The numbers are the kernel's (eRyMsg.cs, BackupClass posts).
 namespace Framework.Library
 {
     public class Constant

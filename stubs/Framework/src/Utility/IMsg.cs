@@ -1,5 +1,5 @@
 // Stand-in for the maker's UI framework: the message numbers of Framework.Utility that the UI
-// speaks with the engine. The numbers are the kernel's (001 eRyMsg.cs and BackupClass posts).
+// speaks with the engine. The numbers are the kernel's (eRyMsg.cs and BackupClass posts).
 namespace Framework.Utility
 {
     /// <summary>

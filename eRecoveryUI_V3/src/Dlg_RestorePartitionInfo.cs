@@ -14,7 +14,7 @@ namespace eRecoveryUI_V3
     public partial class Dlg_RestorePartitionInfo : Dialog
     {
         /// <summary>
-        /// Message ids and codes of the engine (001 eRyMsg); they must match what it handles.
+        /// Message ids and codes of the engine (eRyMsg); they must match what it handles.
         /// </summary>
         private const int WM_COPYDATA = 74;                         // eRyMsg.WM_COPYDATA
         private const int WM_ERECOVERY = 1524;                      // eRyMsg.SYSTEMINFO_MSG
