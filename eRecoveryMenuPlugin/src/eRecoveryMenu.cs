@@ -36,9 +36,9 @@ namespace eRecoveryMenuPlugin
             InitializeComponent();
             this.AppName = "Alririo eRecovery Management";
             InitDriverLetter();
-            // Large DPI gets a taller fixed height (169 vs 135) so the label fits; the width is
+            // 120 DPI gets a taller fixed height (169 vs 135) so the label fits; the width is
             // left as the designer set it.
-            if (Framework.Library.Enum.DPISetting.Large == eAPHelper.GetDPISetting())
+            if (Framework.Library.Enum.DPISetting.D120 == eAPHelper.GetDPISetting())
             {
                 this.Size = new Size(this.Size.Width, 169);
             }
@@ -308,7 +308,7 @@ namespace eRecoveryMenuPlugin
             this.titleLabel.SecondImage = null;
             this.titleLabel.SetTransparency = true;
             this.titleLabel.Sizable = false;
-            this.titleLabel.TextAlignmentLevel = Framework.UIComponent.Label.AlignmentLevel.ALIGNMENT_LEVEL0;
+            this.titleLabel.TextAlignmentLevel = Framework.UIComponent.Label.AlignmentLevel.Normal;
             this.titleLabel.ThirdImage = null;
             this.titleLabel.ToolTipEnabled = true;
             // 

@@ -19,8 +19,7 @@ namespace Framework.Library.Enum
     }
 
     /// <summary>
-    /// Screen DPI as eAPHelper.GetDPISetting reports it. The menu plug-in tests 120 DPI as Large,
-    /// so that name shares the value of D120.
+    /// Screen DPI as eAPHelper.GetDPISetting reports it.
     /// </summary>
     public enum DPISetting
     {
@@ -28,7 +27,6 @@ namespace Framework.Library.Enum
         D96 = 0,
         // 120 DPI (125 %)
         D120 = 1,
-        Large = D120,
         // 144 DPI (150 %)
         DPISetting_144DPI = 2
     }

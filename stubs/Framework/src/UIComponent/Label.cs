@@ -8,13 +8,12 @@ namespace Framework.UIComponent
     public class Label : System.Windows.Forms.Label
     {
         /// <summary>
-        /// Text placement. The menu plug-in names Normal as ALIGNMENT_LEVEL0.
+        /// Text placement.
         /// </summary>
         public enum AlignmentLevel
         {
             // text from the top-left corner, as a plain label
             Normal = 0,
-            ALIGNMENT_LEVEL0 = Normal,
             // left edge, vertically centred
             Left = 1,
             // centred
